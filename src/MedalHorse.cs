@@ -1,0 +1,30 @@
+using UnityEngine;
+
+[System.Serializable]
+public class MedalHorse : Medal 
+{
+	/// <summary>
+	/// Slot 0 is read as the active skill by getSkillActiveMaxCooldown. baseCost copies cost so
+	/// that ResetMedal can restore it.
+	/// </summary>
+	public MedalHorse()
+	{
+		nama = "Horse Medal";
+		attack 	= Tuning.commonDefaultAttack;
+		cost 	= Tuning.commonDefaultCost;
+		baseCost = cost;
+		aspd 	= 0.0f;
+		goldPlus = 0;
+		criticalChance = 0.0f;
+		criticalDamage = 0.0f;
+		medalRarity = Medal.rarity.Common;
+		medalSet = Medal.enumMedalSet.Herbivore;
+
+		medalSkill[0] = new Skill(Skill.SkillType.Gallop);
+		medalSkill[1] = new Skill(Skill.SkillType.BasicInstinct);
+		medalSkill[2] = new Skill(Skill.SkillType.Impatient);
+		medalSkill[3] = new Skill(Skill.SkillType.Constitution);
+
+		imageName = "medal/medal_horse";
+	}
+}
