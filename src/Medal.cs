@@ -6,9 +6,9 @@ public class Medal
 	public string 	nama;
 	public int		stack				= 1		;
 	public int		level				= 0		;
-	public double_almetra	attack;
-	protected double_almetra cost;
-	public double_almetra baseCost;
+	public double_evrac	attack;
+	protected double_evrac cost;
+	public double_evrac baseCost;
 	public float	aspd				=0.0f	;
 	public int 		goldPlus			= 0		;
 	public float	criticalChance 		= 0.0f	;
@@ -51,15 +51,15 @@ public class Medal
 	/// Attack for a given level: base attack scaled by level, then each bonus applied in turn, each
 	/// compounding on the running total.
 	/// </summary>
-	public double_almetra getAttackAtLevel(PlayerDatabase pdb,int whatlevel)
+	public double_evrac getAttackAtLevel(PlayerDatabase pdb,int whatlevel)
 	{
 		// Level 0 gives attack*1, level 9 gives attack*10.
-		double_almetra tempAttack = (attack*(whatlevel+1));//Ini atkDapatDariLevelMedal
-		double_almetra name2 = 1.0f;
+		double_evrac tempAttack = (attack*(whatlevel+1));//Ini atkDapatDariLevelMedal
+		double_evrac name2 = 1.0f;
 		// Integer division: the tier steps up once per lvlMultiplier levels, and 1.4 is raised to
 		// that tier.
 		int dibagi = whatlevel/Tuning.lvlMultiplier;
-		double_almetra power =1.4;
+		double_evrac power =1.4;
 		name2+= (power^dibagi)-1.0f;//Ini multiplier dapat dari level medal
 		tempAttack *= name2;
 
@@ -166,18 +166,18 @@ public class Medal
 				s.CallForUpdateGame();
 		}
 	}
-	public double_almetra getAttack(PlayerDatabase pdb)
+	public double_evrac getAttack(PlayerDatabase pdb)
 	{
-		double_almetra temp = getAttackAtLevel(pdb,level);
+		double_evrac temp = getAttackAtLevel(pdb,level);
 		return temp;
 	}
 	/// <summary>
 	/// Attack gained by the next purchase under the current level-up option. Option 2 uses the
 	/// count set by the last getCostUpgrade call.
 	/// </summary>
-	public double_almetra getAttackNextLevelWithBonus(PlayerDatabase pdb)
+	public double_evrac getAttackNextLevelWithBonus(PlayerDatabase pdb)
 	{
-		double_almetra temp = getAttackAtLevel(pdb,level);
+		double_evrac temp = getAttackAtLevel(pdb,level);
 		if(pdb.optionMedalLevelup == 0) {
 			temp = getAttackAtLevel(pdb,level + 1) - temp;
 		} else if(pdb.optionMedalLevelup == 1) {
@@ -219,21 +219,21 @@ public class Medal
 	/// Three growth rates, each applying only to its own range of levels: 1.14 per level up to 300,
 	/// 1.125 from 301 to 1000, then 1.115.
 	/// </summary>
-	public double_almetra getLevelUPcost(int whatlevel, PlayerDatabase temppdb)
+	public double_evrac getLevelUPcost(int whatlevel, PlayerDatabase temppdb)
 	{
-		double_almetra temp = 0;
+		double_evrac temp = 0;
 		if(whatlevel <= 300) {
-			double_almetra x1 = 1.140;
+			double_evrac x1 = 1.140;
 			temp = baseCost*(x1^whatlevel);
 		} else if(whatlevel <= 1000) {
-			double_almetra x1 = 1.140;
-			double_almetra x2 = 1.125f;
+			double_evrac x1 = 1.140;
+			double_evrac x2 = 1.125f;
 			temp = baseCost*(x1^300);
 			temp *= (x2^(whatlevel-300));
 		} else {
-			double_almetra x1 = 1.140;
-			double_almetra x2 = 1.125f;
-			double_almetra x3 = 1.115;
+			double_evrac x1 = 1.140;
+			double_evrac x2 = 1.125f;
+			double_evrac x3 = 1.115;
 			temp = baseCost*(x1^300)*(x2^700);
 			temp *= (x3^(whatlevel-1000));
 		}
@@ -270,9 +270,9 @@ public class Medal
 	/// Total gold for the next purchase. Option 1 sums five levels. Option 2 buys as many levels as
 	/// playerGold covers and records that count in levelupOption3.
 	/// </summary>
-	public double_almetra getCostUpgrade(PlayerDatabase pdb)
+	public double_evrac getCostUpgrade(PlayerDatabase pdb)
 	{
-		double_almetra temp = getLevelUPcost(level,pdb);
+		double_evrac temp = getLevelUPcost(level,pdb);
 		int t = level;
 		if(pdb.optionMedalLevelup == 1) {
 			temp += getLevelUPcost(level+1,pdb);
@@ -285,7 +285,7 @@ public class Medal
 			// tick bounds the loop to 1000 steps; running out sets the count to 1000.
 			while(state && tick > 0){
 				t++;
-				double_almetra nextOne = getLevelUPcost(t,pdb);
+				double_evrac nextOne = getLevelUPcost(t,pdb);
 				if(pdb.playerGold >= nextOne + temp){
 					temp += nextOne;
 				} else {

@@ -115,8 +115,8 @@ public class MedalPrefab : ClickableGenericButton
         MedalProgress.sizeDelta = new Vector2(240f*percentage, MedalProgress.sizeDelta.y);
 
         //reward Level
-        double_almetra playerGold = engine.pdb.playerGold;
-        double_almetra price = thisMedal.getCostUpgrade(engine.pdb);
+        double_evrac playerGold = engine.pdb.playerGold;
+        double_evrac price = thisMedal.getCostUpgrade(engine.pdb);
         // The button state is only refreshed here, so it follows gold changes only when RefreshUI
         // is called again.
         if (playerGold >= price)
@@ -163,8 +163,8 @@ public class MedalPrefab : ClickableGenericButton
             {
                 if (thisMedal != null)
                 {
-                    double_almetra playerGold = engine.pdb.playerGold;
-                    double_almetra price = thisMedal.getCostUpgrade(engine.pdb);
+                    double_evrac playerGold = engine.pdb.playerGold;
+                    double_evrac price = thisMedal.getCostUpgrade(engine.pdb);
                     // Gold is checked again here because the button state may be stale since the
                     // last refresh.
                     if (playerGold >= price)

@@ -39,12 +39,12 @@ public class NumberManager : MonoBehaviour
         pdb = engine.pdb;
     }
 
-    public void ShowDamageNumber(double_almetra what, Vector2 post)
+    public void ShowDamageNumber(double_evrac what, Vector2 post)
     {
         ShowDamageNumber(what, post, damageNumberModifier.None);
     }
 
-    public void ShowDamageNumber(double_almetra what, Vector2 post, damageNumberModifier mod)
+    public void ShowDamageNumber(double_evrac what, Vector2 post, damageNumberModifier mod)
     {
         // With numbers turned off in options nothing is pooled or shown.
         if (!pdb.optionShowNumber) { return; }
@@ -120,7 +120,7 @@ public class NumberManager : MonoBehaviour
         obj.ScaleRebound(fMaxScale, ftime/2);
     }
 
-    public void ShowGoldNumber(double_almetra what, Vector2 post)
+    public void ShowGoldNumber(double_evrac what, Vector2 post)
     {
         if (!pdb.optionShowNumber) { return; }
 

@@ -80,7 +80,7 @@ public class PopupAchievement : ClickableGenericButton
             ImageAchievement.GetComponent<Image>().color = Misc.GetColor(80, 80, 80, 0.65f);
 
             //Progress
-            double_almetra thisNumber = 0;
+            double_evrac thisNumber = 0;
             if(thisAchievement.numberUsedAchievement == Achievement.enumNumberUsed.achievementBeatBosses)
             {thisNumber = engine.pdb.achievementBeatBosses;}
             else if(thisAchievement.numberUsedAchievement == Achievement.enumNumberUsed.achievementBeatEnemies)

@@ -23,7 +23,7 @@ public class PopupOfflineIncome : ClickableGenericButton {
     public GameObject ButtonWatchAds;
     public Text TextWatchAds;
 
-    public double_almetra thisGoldReward;
+    public double_evrac thisGoldReward;
 
     void Start () {
 	
@@ -48,7 +48,7 @@ public class PopupOfflineIncome : ClickableGenericButton {
         }
     }
 
-	public void ShowPopup(int minuteOffline, double_almetra gold_loot, int stagesProgress = 0, int medalCollected = 0) {
+	public void ShowPopup(int minuteOffline, double_evrac gold_loot, int stagesProgress = 0, int medalCollected = 0) {
 
 		// Nothing is shown for less than a minute away or under 1 gold, so TherePopup stays
 		// untouched.

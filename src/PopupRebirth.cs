@@ -23,7 +23,7 @@ public class PopupRebirth : ClickableGenericButton
 	public GameObject ScreenRebirth;
 	public ParticleSystem ParticleRebirth;
 
-	double_almetra pointRebirth;
+	double_evrac pointRebirth;
 
 	public GameObject ButtonInstantRebirth;
 	public Text TextInstantRebirth;
@@ -95,7 +95,7 @@ public class PopupRebirth : ClickableGenericButton
 		foreach (Medal medal in engine.pdb.ArrayMedal) {
 			medal.ResetMedal ();
 		}
-		engine.pdb.playerGold = (double_almetra)0d;
+		engine.pdb.playerGold = (double_evrac)0d;
 		engine.pdb.playerCurrentStage = 1;
 		engine.pdb.playerCurrentMiniStage = 1;
 		engine.pdb.CalculateNewAttack ();
