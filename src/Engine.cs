@@ -2330,7 +2330,134 @@ public partial class Engine : MonoBehaviour
 
     public void ActivateSkill(int numb)
     {
-        
+        // Only the six medal rows have skill buttons; a row without a medal has nothing to use.
+        if (numb < 0 || numb >= 6 || numb >= pdb.ArrayMedal.Count)
+        {
+            return;
+        }
+        Medal medal = pdb.ArrayMedal[numb];
+        Skill skill = medal.medalSkill[0];
+        if (skill.skillLevel <= 0 || skill.skillCooldown > 0)
+        {
+            return;
+        }
+
+        // Mimicry takes the effect and number of the last other skill used; with none yet it does
+        // nothing and keeps its cooldown free.
+        Skill effect = skill;
+        if (skill.skillType == Skill.SkillType.Mimicry)
+        {
+            if (previousSkill == null)
+            {
+                return;
+            }
+            effect = previousSkill;
+        }
+        else
+        {
+            previousSkill = skill;
+        }
+
+        // The numbers are percents (tenths of a percent for Steal Gold) or seconds, as the skill
+        // descriptions show them; the fields hold fractions and multipliers.
+        float number = effect.getSkillNumber(false);
+        Skill.SkillType type = effect.skillType;
+        if (type == Skill.SkillType.HeavyHit)
+        {
+            skillHeavyHit = number / 100f;
+        }
+        else if (type == Skill.SkillType.RapidAttack)
+        {
+            skillRapidAttackNumber = number / 100f;
+            skillRapidAttackCount = Tuning.skillRapidAttackCount;
+        }
+        else if (type == Skill.SkillType.Automatron)
+        {
+            skillAutomatron = number;
+        }
+        else if (type == Skill.SkillType.EasterEgg)
+        {
+            skillEasterEggNumber = number / 100f;
+            skillEasterEggDuration = Tuning.skillEasterEggDuration;
+        }
+        else if (type == Skill.SkillType.Gallop)
+        {
+            skillGallopNumber = number / 100f;
+            skillGallopDuration = Tuning.skillGallopDuration;
+        }
+        else if (type == Skill.SkillType.BigPunch)
+        {
+            skillBigPunchNumber = number / 100f;
+            skillBigPunchCount = Tuning.skillBigPunchCount;
+        }
+        else if (type == Skill.SkillType.MidasTouch)
+        {
+            skillMidasTouch = number / 100f;
+        }
+        else if (type == Skill.SkillType.Roar)
+        {
+            pdb.skillRoarNumber = number / 100f;
+            skillRoarDuration = Tuning.skillRoarDuration;
+        }
+        else if (type == Skill.SkillType.EagleEye)
+        {
+            skillEagleEyeCritDamage = number / 100f;
+            skillEagleEyeDuration = Tuning.skillEagleEyeDuration;
+        }
+        else if (type == Skill.SkillType.PowerSurge)
+        {
+            pdb.skillPowersurgeNumber = number / 100f;
+            skillPowersurgeDuration = Tuning.skillPowersurgeDuration;
+        }
+        else if (type == Skill.SkillType.Bite)
+        {
+            skillBite = number / 100f;
+        }
+        else if (type == Skill.SkillType.Stomp)
+        {
+            skillStomp = number / 100f;
+        }
+        else if (type == Skill.SkillType.StealGold)
+        {
+            skillStealGoldNumber = number / 1000f;
+            skillStealGoldDuration = Tuning.skillStealGoldDuration;
+        }
+        else if (type == Skill.SkillType.ChestCaller)
+        {
+            skillChestCaller = true;
+        }
+        else if (type == Skill.SkillType.HugeImpact)
+        {
+            skillHugeImpactDuration = number;
+        }
+        else if (type == Skill.SkillType.CheatDay)
+        {
+            skillCheatDay = number / 100f;
+        }
+        else if (type == Skill.SkillType.DoubleSalary)
+        {
+            skillDoubleSalary = Tuning.skillDoubleSalaryMultiplier;
+            JobManager.sharedJobManager.RefreshTabJobs();
+        }
+        else if (type == Skill.SkillType.EnhancedWeapons)
+        {
+            pdb.skillEnhancedWeaponsNumber = number / 100f;
+            skillEnhancedWeaponsDuration = Tuning.skillEnhancedWeaponsDuration;
+        }
+        else if (type == Skill.SkillType.Smelting)
+        {
+            pdb.AddRefineStone(Tuning.skillSmeltingStone);
+        }
+
+        skill.skillCooldown = medal.getSkillActiveMaxCooldown(pdb);
+        // Roar, Power Surge and Enhanced Weapons raise medal ATK; the rows also show the cooldown.
+        pdb.CalculateNewAttack();
+        RefreshAllMedalPrefab();
+        pdb.achievementUseSkills++;
+        pdb.TryClearAchievement(Achievement.enumNumberUsed.achievementUseSkills, pdb.achievementUseSkills, this);
+        numberManager.ShowSkillText(LanguageManager.GetStringUI(skill.skillName));
+        SoundManager.playAudio("sfxSkill");
+        popupTutorial.ButtonClick("ButtonSkill");
     }
 
     void ShowEquipment(int indexEquipment, int levelRequirement)
@@ -2595,10 +2722,9 @@ public partial class Engine : MonoBehaviour
 
                             attackPerMinute -= enemyHP / enemyKillerPercent;
 
-                            // The medal roll uses a different stage check here than in live combat
-                            // (the live check compares with 1, not 0). Range(0, 100) with <= means
-                            // a chance of N gives N+1 outcomes out of 100.
-                            if ((pdb.playerCurrentStage + 1) % 5 == 0 && pdb.playerCurrentMiniStage == 10)
+                            // The medal roll uses the same stage check as live combat. Range(0, 100)
+                            // with <= means a chance of N gives N+1 outcomes out of 100.
+                            if ((pdb.playerCurrentStage + 1) % 5 == 1 && pdb.playerCurrentMiniStage == 10)
                             {
                                 int randomMedal = UnityEngine.Random.Range(0, 100);
                                 int player_medal_drop = pdb.getChanceDropMedal();
@@ -2624,9 +2750,9 @@ public partial class Engine : MonoBehaviour
 
                 // Save
                 float monsterGoldPlus = pdb.getOfflineGoldBonus();
-                // The offline bonus adds a fraction of the base. For example, 0.5 turns 1000 gold
-                // into 1500, then the gold ad doubles it.
-                goldOffline += goldOffline * monsterGoldPlus;
+                // The offline bonus is a multiplier. For example, 1.5 turns 1000 gold into 1500,
+                // then the gold ad doubles it.
+                goldOffline *= monsterGoldPlus;
 
                 if (pdb.GetIsGoldAdsActive())
                 {

@@ -166,13 +166,14 @@ public class PopupEquipmentInfo : ClickableGenericButton {
 		TextRefine.text = LanguageManager.GetStringUI("REFINE");
 		TextChange.text = LanguageManager.GetStringUI("CHANGE");
 
-		// For an empty slot only the change button stays useful; refine is hidden since there is
-		// nothing to refine.
+		// For an empty slot only the change button stays useful; refine and re-roll are hidden
+		// since there is nothing to refine or re-roll.
 		if(thisEquipment == null || string.IsNullOrEmpty(thisEquipment.nama)){
 			TextNama.gameObject.SetActive(false);
 			ImageItem.gameObject.SetActive(false);
 			TextLevel.gameObject.SetActive(false);
 			ButtonRefine.gameObject.SetActive(false);
+			ButtonReroll.gameObject.SetActive(false);
 			ParticleChange.gameObject.SetActive(true);
 			TextStatus.gameObject.SetActive(false);
 		}

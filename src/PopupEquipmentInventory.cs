@@ -88,9 +88,9 @@ public class PopupEquipmentInventory : ClickableGenericButton {
 					derFab = go.GetComponent<PrefabEquipmentInventory>();
 				}
 
-				// The list length is used here, not numberActualToAdd, so past the folded slot
-				// count the index keeps going until it runs past the list.
-				if(i >= pdb.arrayInventoryEquipment.Count){
+				// Slots past the folded count are emptied; with no stones numberActualToAdd is one
+				// more than the list, so the list length bounds it too.
+				if(i >= Mathf.Min(numberActualToAdd,pdb.arrayInventoryEquipment.Count)){
 					// KOSONG
 					derFab.ctr(engine,null);
 				}

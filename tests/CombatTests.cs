@@ -1,0 +1,205 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[Collection("Host")]
+public class CombatTests
+{
+	/// <summary>
+	/// An engine with no scene around it: only the popups and managers that stage progress and
+	/// the offline catch-up reach. No frame is run, so its Start never does.
+	/// </summary>
+	static Engine NewEngine()
+	{
+		Host.Reset();
+		JobManager.sharedJobManager = null;
+		GoogleManager.sharedGoogleManager = null;
+		new GameObject("JobManager").AddComponent<JobManager>();
+		GoogleManager google = new GameObject("GoogleManager").AddComponent<GoogleManager>();
+		Engine engine = new GameObject("Engine").AddComponent<Engine>();
+		engine.pdb = new PlayerDatabase();
+		engine.googleManager = google;
+		google.engine = engine;
+		// A tutorial shown over another closes these first.
+		engine.popupOption = new GameObject("PopupOption").AddComponent<PopupOption>();
+		engine.popupOption.engine = engine;
+		engine.popupMedalInfo = new GameObject("PopupMedalInfo").AddComponent<PopupMedalInfo>();
+		engine.popupMedalInfo.engine = engine;
+		engine.popupAchievementClear = new GameObject("PopupAchievementClear").AddComponent<PopupAchievementClear>();
+		engine.popupTutorial = new GameObject("PopupTutorial").AddComponent<PopupTutorial>();
+		engine.popupTutorial.engine = engine;
+		engine.popupOffline = new GameObject("PopupOffline").AddComponent<PopupOfflineIncome>();
+		engine.popupOffline.engine = engine;
+		return engine;
+	}
+
+	static void CountOffline(Engine engine, int minutes)
+	{
+		engine.pdb.last_played_time = Misc.GetCurrentMinutes() - minutes;
+		typeof(Engine).GetMethod("countingOffline", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(engine, null);
+	}
+
+	/// <summary>
+	/// One medal whose hit is the given damage (level 0 gives its base attack).
+	/// </summary>
+	static void GiveAttack(PlayerDatabase pdb, double_evrac damage)
+	{
+		Medal medal = new MedalDog();
+		medal.attack = damage;
+		pdb.ArrayMedal.Add(medal);
+		pdb.CalculateNewAttack();
+	}
+
+	[Fact]
+	public void StepsLeadToTheBossThenTheNextStageWithItsUnlocks()
+	{
+		Engine engine = NewEngine();
+		PlayerDatabase pdb = engine.pdb;
+		double_evrac first = pdb.getEnemyHP();
+		for (int step = 2; step <= 10; step++)
+		{
+			double_evrac before = pdb.getEnemyHP();
+			pdb.ProgressMiniStage(engine);
+			Assert.Equal(step, pdb.playerCurrentMiniStage);
+			Assert.True(pdb.getEnemyHP() > before);
+			Assert.True(pdb.enemyHP == pdb.getEnemyHP());
+		}
+		// The boss has several times the HP of the step before it.
+		pdb.playerCurrentMiniStage = 9;
+		double_evrac step9 = pdb.getEnemyHP();
+		pdb.playerCurrentMiniStage = 10;
+		Assert.True(pdb.getEnemyHP() > step9 * 3);
+
+		pdb.ProgressMiniStage(engine);
+		Assert.Equal(2, pdb.playerCurrentStage);
+		Assert.Equal(1, pdb.playerCurrentMiniStage);
+		Assert.Equal(2, pdb.achievementHighestStage);
+		Assert.True(pdb.getEnemyHP() > first);
+		Assert.Equal(PlayerDatabase.enumLocation.Forest, pdb.playerLocation);
+
+		// Onwards through whole stages: the location follows, the tabs unlock on their stage.
+		while (pdb.playerCurrentStage < Tuning.levelReqJob)
+		{
+			Assert.Equal(pdb.playerCurrentStage >= Tuning.levelReqEquipmentSlot1, pdb.hasUnlockedEquipments);
+			Assert.False(pdb.hasUnlockedJob);
+			for (int i = 0; i < 10; i++)
+			{
+				pdb.ProgressMiniStage(engine);
+			}
+		}
+		Assert.True(pdb.hasUnlockedJob);
+		Assert.Equal(PlayerDatabase.enumLocation.OldTemple, pdb.playerLocation);
+		Assert.Equal(pdb.playerCurrentStage, pdb.achievementHighestStage);
+	}
+
+	[Fact]
+	public void OfflineGainsStagesAndGoldUpToABossItCannotBeatInTime()
+	{
+		Engine engine = NewEngine();
+		PlayerDatabase pdb = engine.pdb;
+		GiveAttack(pdb, 50);
+		CountOffline(engine, 60);
+
+		Assert.True(pdb.playerCurrentStage > 1);
+		Assert.True(pdb.playerGold > 0);
+		// It stops short of a boss: on step 9 with auto progress off, as after losing to it.
+		Assert.Equal(9, pdb.playerCurrentMiniStage);
+		Assert.False(pdb.getAutoProgress());
+		Assert.True(engine.popupOffline.gameObject.activeSelf);
+		Assert.True(engine.popupOffline.thisGoldReward == pdb.playerGold);
+		Assert.Contains("60", engine.popupOffline.TextInfo.text);
+
+		// A gap of no time gives nothing.
+		double_evrac gold = pdb.playerGold;
+		CountOffline(engine, 0);
+		Assert.True(pdb.playerGold == gold);
+	}
+
+	[Fact]
+	public void OfflineGoldBonusMultipliesTheGold()
+	{
+		double_evrac[] gold = new double_evrac[2];
+		for (int i = 0; i < 2; i++)
+		{
+			Engine engine = NewEngine();
+			GiveAttack(engine.pdb, 50);
+			if (i == 1)
+			{
+				Guardian hestia = new Guardian(Guardian.EnumGuardianType.Hestia);
+				hestia.level = 5;
+				engine.pdb.ArrayGuardian.Add(hestia);
+			}
+			CountOffline(engine, 60);
+			gold[i] = engine.pdb.playerGold;
+		}
+		float bonus = new PlayerDatabase().getOfflineGoldBonus();
+		Assert.Equal(1f, bonus);
+		Assert.Equal(1.5, (gold[1] / gold[0])._Value, 6);
+	}
+
+	[Theory]
+	[InlineData(5, 1)]
+	[InlineData(4, 0)]
+	public void OfflineBossOfEveryFifthStageDropsAMedalAsInPlay(int stage, int medals)
+	{
+		int chance = Tuning.chanceDropMedal;
+		Tuning.chanceDropMedal = 100;
+		try
+		{
+			Engine engine = NewEngine();
+			PlayerDatabase pdb = engine.pdb;
+			pdb.playerCurrentStage = stage;
+			pdb.playerCurrentMiniStage = 10;
+			// Beats this boss in time, and the pool of one minute lasts for about one more stage.
+			GiveAttack(pdb, pdb.getEnemyHP() / 45);
+			CountOffline(engine, 1);
+
+			Assert.Equal(stage + 1, pdb.playerCurrentStage);
+			Assert.Equal(medals, pdb.playerMedalLoot);
+		}
+		finally
+		{
+			Tuning.chanceDropMedal = chance;
+		}
+	}
+
+	[Fact]
+	public void SaveAndLoadKeepTheGame()
+	{
+		Host.Reset();
+		Host.DataPath = Path.Combine(Path.GetTempPath(), "combat-tests-" + Guid.NewGuid());
+		BossManager.sharedBossManager = null;
+		BossManager manager = new GameObject("BossManager").AddComponent<BossManager>();
+		PlayerDatabase pdb = manager.playerDatabase;
+		Assert.Equal(1, pdb.playerCurrentStage);
+		Assert.Equal(1, pdb.playerCurrentMiniStage);
+		Assert.True(pdb.getAutoProgress());
+		Assert.Equal(string.Empty, pdb.activeTab);
+
+		pdb.playerCurrentStage = 7;
+		pdb.playerCurrentMiniStage = 4;
+		pdb.playerGold = 123456;
+		Medal cat = new MedalCat();
+		cat.level = 12;
+		pdb.ArrayMedal.Add(cat);
+		pdb.CalculateNewAttack();
+		manager.SaveGame(0);
+
+		// A second start in the same folder.
+		Host.Reset();
+		BossManager.sharedBossManager = null;
+		PlayerDatabase loaded = new GameObject("BossManager").AddComponent<BossManager>().playerDatabase;
+		Assert.NotSame(pdb, loaded);
+		Assert.Equal(7, loaded.playerCurrentStage);
+		Assert.Equal(4, loaded.playerCurrentMiniStage);
+		Assert.True(loaded.playerGold == 123456);
+		Assert.Equal("Cat Medal", loaded.ArrayMedal[0].nama);
+		Assert.Equal(12, loaded.ArrayMedal[0].level);
+		Assert.True(loaded.getPlayerDamage() == pdb.getPlayerDamage());
+		Assert.InRange(loaded.last_played_time, Misc.GetCurrentMinutes() - 1, Misc.GetCurrentMinutes());
+		// Online Save is on in a new game, so the cloud stand-in has it too.
+		Assert.True(File.Exists(Path.Combine(Host.DataPath, "cloud", "save.banana")));
+	}
+}
