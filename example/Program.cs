@@ -67,7 +67,7 @@ public static class Program
 			case "drag":
 				string[] paths = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 				GameObject dragged = Shown(paths[0], output);
-				GameObject onto = paths.Length > 1 ? Shown(paths[1], output) : null;
+				GameObject onto = Shown(paths[1], output);
 				if (dragged != null && onto != null)
 				{
 					Host.Drag(dragged, onto);

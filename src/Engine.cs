@@ -1363,7 +1363,7 @@ public partial class Engine : MonoBehaviour
         numberManager.ShowMedalGet(Hero.transform.position);
     }
 
-	private void RefreshBarHP()
+	public void RefreshBarHP()
 	{
         // HP share for the bar. It is taken before HP is clamped at 0, so the bar scale is clamped
         // on its own.

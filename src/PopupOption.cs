@@ -321,6 +321,9 @@ public class PopupOption : ClickableGenericButton {
         engine.RefreshGold();
         engine.RefreshDiamond();
         engine.RefreshAllMedalPrefab();
+        if (engine.selectedEnemyPrefab != null) {
+            engine.RefreshBarHP();
+        }
 
         // Only the open tab is redrawn, since only it shows numbers that are affected.
         if (engine.pdb.activeTab == "ButtonTabGuardian") {

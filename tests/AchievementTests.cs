@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
+[Collection("Host")]
 public class AchievementTests
 {
 	static Engine NewEngine()

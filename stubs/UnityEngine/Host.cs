@@ -72,8 +72,14 @@ namespace UnityEngine
             }
         }
 
+        // In the background no frame runs, but the wall clock goes on.
         public static void Wait(float seconds)
         {
+            if (paused)
+            {
+                System.Threading.Thread.Sleep((int)(seconds * 1000));
+                return;
+            }
             Step((int)Math.Round(seconds / FrameTime));
         }
 
@@ -160,13 +166,16 @@ namespace UnityEngine
             SendPause(false);
         }
 
-        static void SendPause(bool paused)
+        static bool paused;
+
+        static void SendPause(bool pause)
         {
+            paused = pause;
             foreach (MonoBehaviour mb in World.behaviours.ToArray())
             {
                 if (mb.awoken && !mb.destroyed && mb.gameObject.activeInHierarchy)
                 {
-                    World.Call(mb, "OnApplicationPause", paused);
+                    World.Call(mb, "OnApplicationPause", pause);
                 }
             }
         }
@@ -289,6 +298,7 @@ namespace UnityEngine
             Time.time = 0;
             Time.deltaTime = 0;
             QuitRequested = false;
+            paused = false;
         }
     }
 }
