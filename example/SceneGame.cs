@@ -43,6 +43,7 @@ public static class SceneGame
 		"ButtonRateUs: textRateUs",
 		"PopupAchievement: ButtonClose",
 		"PopupMaidStats: ButtonClose",
+		"PopupEquipmentInfo: ButtonClose",
 		"PopupEquipmentInventory: ButtonClose",
 		"PopupInventoryCostume: ButtonClose",
 		"PopupReorder: ButtonClose",

@@ -62,6 +62,12 @@ public class EnemyPrefab : MonoBehaviour
 		thisMonster = new Monster(nama, pdb.getEnemyHP());
 		thisMonster.isBoss = isBoss;
 		thisMonster.isTreasureChest = isTreasureChest;
+		// Cheat Day takes its share off the next enemy's HP only.
+		if(engine.skillCheatDay > 0)
+		{
+			thisMonster.HP -= thisMonster.HP*engine.skillCheatDay;
+			engine.skillCheatDay = 0;
+		}
 
 		thisSpriteRenderer.sprite = AssetManager.GetSprite("enemy/" + nama.ToLower().Replace(" ", "_"));
 		thisSpriteRenderer.color = Color.white;

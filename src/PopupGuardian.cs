@@ -41,6 +41,7 @@ public class PopupGuardian : ClickableGenericButton {
 				engine.pdb.CalculateNewAttack();
 					RefreshPopup();
 				engine.RefreshTabGuardian();
+				engine.RefreshAllMedalPrefab();
 				ParticleManager.Create("ParticleSkillUpgrade",new Vector2(0f,-0.4f));
 				SoundManager.playAudio ("sfxLevelSkill");
 

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -64,5 +66,54 @@ public class AchievementTests
 		Assert.Equal(30, pdb.playerDiamond);
 		Assert.Equal(3, pdb.ArrayAchievement.FindAll(a => a.cleared).Count);
 		Assert.False(pdb.getAchievement(Achievement.enumAchievement.BeatBosses1).cleared);
+	}
+
+	[Fact]
+	public void AClearInPlayShowsTheToastAndOpensTheTabOf93Icons()
+	{
+		using GameHost game = new GameHost();
+		game.Run("seed 1\nwait 1\nclick PopupTutorial/ButtonLeft\nwait 1\ntap\nwait 0.5");
+		Engine engine = game.Engine;
+		PlayerDatabase pdb = engine.pdb;
+		pdb.tutorial_upgrade = true;
+		pdb.tutorial_use_skill = true;
+		pdb.tutorial_rebirth = true;
+		pdb.tutorial_7medals = true;
+		game.Run("click ButtonTabAchievement");
+		Assert.Equal(LanguageManager.GetStringUI("AchievementLockedText"), game.Text("PopupFeatureLocked/TextInfo"));
+
+		// Fifty medals at once: each medal count reached clears, the toast shows the last.
+		game.Run("wait 0.6\ntap\nkey T\nwait 0.5\nclick ButtonGetMedal\nclick PopupGetMedal/ButtonOpenAll\nclick PopupGetMedal/ButtonClose\nwait 0.5");
+		List<Achievement> cleared = pdb.ArrayAchievement.FindAll(a => a.cleared);
+		Assert.NotEmpty(cleared);
+		Assert.All(cleared, a => Assert.Equal(Achievement.enumNumberUsed.achievementHaveMedal, a.numberUsedAchievement));
+		Assert.Equal(cleared.ConvertAll(a => a.diamondReward).Sum(), pdb.playerDiamond);
+		Achievement last = cleared[cleared.Count - 1];
+		Assert.Equal(LanguageManager.GetStringUI(last.nama) + "\n" + LanguageManager.GetStringUI(last.nama + " Desc"), game.Text("PopupAchievementClear/TextNamaAchievement"));
+		Assert.Equal("+" + last.diamondReward, game.Text("PopupAchievementClear/TextReward"));
+		game.Run("wait 3.7");
+		Assert.False(engine.popupAchievementClear.gameObject.activeSelf);
+
+		game.Run("click ButtonTabAchievement");
+		Assert.Equal(93, engine.ContentAchievement.transform.childCount);
+		for (int i = 0; i < 93; i++)
+		{
+			Assert.Equal(pdb.ArrayAchievement[i].cleared ? 1f : 0.65f, engine.arrayPrefabAchievement[i].GetComponent<UnityEngine.UI.Image>().color.a);
+		}
+
+		// The first icon: no boss beaten yet.
+		game.Run("click PrefabAchievement(Clone)");
+		Assert.Equal("???", game.Text("PopupAchievement/TextTitle"));
+		Assert.Equal(LanguageManager.GetStringUI("BeatBosses1 Desc"), game.Text("PopupAchievement/TextInfo"));
+		Assert.Equal("0 / 10", game.Text("PopupAchievement/TextProgress"));
+		game.Run("click PopupAchievement/ButtonClose");
+		Assert.False(game.Find("PopupAchievement").activeSelf);
+
+		engine.arrayPrefabAchievement[(int)last.achievementType].ButtonClick("");
+		Assert.Equal(LanguageManager.GetStringUI(last.nama), game.Text("PopupAchievement/TextTitle"));
+		Assert.Equal(LanguageManager.GetStringUI("Completed!"), game.Text("PopupAchievement/TextProgress"));
+		// Gold collected so far, out of 1,000.
+		engine.arrayPrefabAchievement[(int)Achievement.enumAchievement.CollectGold1].ButtonClick("");
+		Assert.Equal(pdb.achievementCollectGold.printThousand() + " / 1,000", game.Text("PopupAchievement/TextProgress"));
 	}
 }

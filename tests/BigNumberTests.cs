@@ -150,6 +150,31 @@ public class BigNumberTests
 	}
 
 	[Fact]
+	public void NotationSwitchRedrawsTheScreenAndLasts()
+	{
+		using GameHost game = new GameHost();
+		// Past the first tutorial, then key T twice (stage 100 and its gold) with the rebirth tutorial
+		// closed between, R for tokens (ATK in the thousands), and the upgrade tutorial closed.
+		game.Run("wait 1\nclick PopupTutorial/ButtonLeft\nwait 1\ntap\nwait 0.5\nkey T\nwait 0.5\n"
+			+ "click ButtonRebirth\nclick PopupRebirth/ButtonClose\nkey T\nkey R\nwait 2\nclick Medal0/ButtonUpgrade");
+		Assert.Matches(@"^[\d.]+B$", game.Text("Engine/TextGold"));
+		Assert.Matches(@"^ATK : [\d.]+K$", game.Text("Engine/TextStage"));
+		Assert.Matches(@"^HP : [\d.]+M$", game.Text("Engine/TextMonsterHP"));
+
+		game.Run("click ButtonOption\nclick NotationOff\nwait 0.2");
+		Assert.Matches(@"^\d\.\d\de9$", game.Text("Engine/TextGold"));
+		Assert.Matches(@"^ATK : \d\.\d\de4$", game.Text("Engine/TextStage"));
+		Assert.Matches(@"^HP : \d\.\d\de8$", game.Text("Engine/TextMonsterHP"));
+		Assert.Equal(120f, game.Find("PopupOption/SelectedNotation").transform.localPosition.x);
+
+		// The next start (saved as after a kill) shows the same notation.
+		game.Engine.bossManager.SaveGame(0);
+		game.Restart();
+		game.Run("wait 2");
+		Assert.Matches(@"^\d\.\d\de9$", game.Text("Engine/TextGold"));
+	}
+
+	[Fact]
 	public void PrintThousand()
 	{
 		Assert.Equal("250", ((double_evrac)250).printThousand());

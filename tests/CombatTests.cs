@@ -202,4 +202,40 @@ public class CombatTests
 		// Online Save is on in a new game, so the cloud stand-in has it too.
 		Assert.True(File.Exists(Path.Combine(Host.DataPath, "cloud", "save.banana")));
 	}
+
+	/// <summary>
+	/// Losing to a boss, played in the example's scene: its timer ends, it runs away and the game
+	/// is back on step 9 with auto progress off, the lose-boss tutorial and Fight Boss, which
+	/// brings the boss again; Run gives it up.
+	/// </summary>
+	[Fact]
+	public void ABossNotBeatenInTimeRunsAwayUntilFightBoss()
+	{
+		using GameHost game = new GameHost();
+		game.Run("seed 1\nwait 1\nclick ButtonRight\nwait 1\ntap");
+		PlayerDatabase pdb = game.Engine.pdb;
+		// The first enemy's kill leads to the boss of stage 3, too strong for the Dog alone.
+		pdb.playerCurrentStage = 3;
+		pdb.playerCurrentMiniStage = 9;
+		game.Run("wait 8");
+		Assert.Equal("2", game.Text("Engine/TextGold"));
+		Assert.Equal(10, pdb.playerCurrentMiniStage);
+		Assert.True(game.Engine.selectedEnemyPrefab.thisMonster.isBoss);
+		Assert.True(game.Find("ClockIcon").activeInHierarchy);
+
+		game.Run("wait " + (pdb.getBossTimer() + 1));
+		Assert.Equal(3, pdb.playerCurrentStage);
+		Assert.Equal(9, pdb.playerCurrentMiniStage);
+		Assert.False(pdb.getAutoProgress());
+		Assert.False(game.Find("ClockIcon").activeInHierarchy);
+		Assert.True(game.Find("ButtonFightBoss").activeInHierarchy);
+		Assert.Equal(LanguageManager.GetStringUI("TutorialBossLose"), game.Text("PopupTutorial/TextTutorial"));
+
+		game.Run("tap\nwait 1\ntap\nclick ButtonFightBoss\nwait 12");
+		Assert.Equal(10, pdb.playerCurrentMiniStage);
+		Assert.True(game.Find("ClockIcon").activeInHierarchy);
+		game.Run("click ButtonRunBoss\nwait 1");
+		Assert.Equal(9, pdb.playerCurrentMiniStage);
+		Assert.False(pdb.getAutoProgress());
+	}
 }

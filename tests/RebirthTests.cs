@@ -1,6 +1,7 @@
 using System;
 using Xunit;
 
+[Collection("Host")]
 public class RebirthTests
 {
 	static PlayerDatabase With(Guardian.EnumGuardianType type, int level)
@@ -85,5 +86,58 @@ public class RebirthTests
 		Assert.Equal(0.3, With(Guardian.EnumGuardianType.Hestia, 3).getOfflineGoldBonus() - none.getOfflineGoldBonus(), 3);
 		Assert.Equal(30f, With(Guardian.EnumGuardianType.Valkyrie, 3).getGuardianNumberAccumulative(Guardian.EnumGuardianType.Valkyrie));
 		Assert.Equal(0f, none.getGuardianNumberAccumulative(Guardian.EnumGuardianType.Valkyrie));
+	}
+
+	[Fact]
+	public void RebirthGivesTokensResetsTheRunAndTheTokensSummonAndUpgradeAGuardian()
+	{
+		using GameHost game = new GameHost();
+		game.Run("wait 1\nclick PopupTutorial/ButtonLeft\nwait 1\ntap\nwait 0.5\nkey T\nwait 0.5");
+		Engine engine = game.Engine;
+		PlayerDatabase pdb = engine.pdb;
+		pdb.tutorial_upgrade = true;
+		pdb.tutorial_use_skill = true;
+		pdb.ArrayMedal[0].level = 150;
+		// The rebirth tutorial shows at stage 50 and the click that opens the popup ends it.
+		Assert.Equal(LanguageManager.GetStringUI("TutorialRebirth"), game.Text("PopupTutorial/TextTutorial"));
+		game.Run("click ButtonRebirth");
+		Assert.True(pdb.tutorial_rebirth);
+		// 5 + (100 - 50) / 10 + 150 / 150.
+		Assert.Equal("11", game.Text("PopupRebirth/TextRebirthPoin"));
+
+		// The reset waits under the 2 s fade; play goes on after the fade out.
+		game.Run("click PopupRebirth/ButtonRebirth\nwait 1");
+		Assert.Equal(100, pdb.playerCurrentStage);
+		game.Run("wait 1.5");
+		Assert.True(pdb.playerRebirthToken == 11);
+		Assert.Equal(1, pdb.rebirthCounter);
+		Assert.Equal(1, pdb.playerCurrentStage);
+		Assert.Equal(0, pdb.ArrayMedal[0].level);
+		Assert.True(pdb.playerGold == 0);
+		game.Run("wait 1.5");
+		Assert.True(engine.GetIsPlaying());
+
+		// The tab opens now (ending its tutorial): tokens, their ATK, the summon cost.
+		game.Run("click ButtonTabGuardian");
+		Assert.True(pdb.tutorial_guardian);
+		Assert.Equal("11", game.Text("TextRebirthToken"));
+		Assert.Equal("ATK +110%", game.Text("TextDamageRebirth"));
+		Assert.Equal("5", game.Text("TextSummonCost"));
+
+		game.Run("click ButtonSummon\nclick PopupSummon/Choice_1\nclick PopupSummon/ButtonChoose");
+		Assert.Single(pdb.ArrayGuardian);
+		Assert.True(pdb.playerRebirthToken == 6);
+		Assert.Equal(1, engine.ContentGuardian.transform.childCount);
+		// The next costs 20: Summon does nothing.
+		game.Run("click ButtonSummon");
+		Assert.False(game.Find("PopupSummon").activeSelf);
+
+		game.Run("click PrefabGuardian(Clone)");
+		Assert.Equal("Level 1 / 10", game.Text("PopupGuardian/TextLevel"));
+		game.Run("click PopupGuardian/ButtonUpgrade");
+		Assert.Equal(2, pdb.ArrayGuardian[0].level);
+		Assert.True(pdb.playerRebirthToken == 1);
+		Assert.Equal(pdb.ArrayGuardian[0].getGuardianDesc(2), game.Text("PopupGuardian/TextCurrentEffect"));
+		Assert.Equal("ATK : " + pdb.getPlayerDamage().print(), game.Text("TextStage"));
 	}
 }

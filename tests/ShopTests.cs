@@ -26,6 +26,26 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void TheAtkMultiplierIsBoughtWithDiamondsOnlyWhenTheyCoverThePrice()
+	{
+		using GameHost game = new GameHost();
+		game.Run("wait 1\nclick PopupTutorial/ButtonLeft\nwait 1\ntap\nwait 0.5\nclick ButtonTabShop\nclick ButtonInappTab");
+		PlayerDatabase pdb = game.Engine.pdb;
+		Assert.Equal("1000", game.Text("ShopAtkMultiplier/TextPrice"));
+
+		game.Run("click ShopAtkMultiplier/ButtonBuy");
+		Assert.False(pdb.shopAtkMultiplier);
+		Assert.Contains("NumberManager/PrefabFloatingText(Clone): Not enough diamonds", game.Screen());
+
+		pdb.playerDiamond = 1000;
+		game.Run("click ShopAtkMultiplier/ButtonBuy");
+		Assert.Equal(0, pdb.playerDiamond);
+		Assert.Equal("Your ATK is doubled for good!\nATK: 5 -> 10", game.Text("PopupInfoText/TextInfo"));
+		Assert.Equal("OWNED", game.Text("ShopAtkMultiplier/TextPrice"));
+		Assert.Equal("10", pdb.getPlayerDamage().print());
+	}
+
+	[Fact]
 	public void VideoBoostsRunOutAfterTheirTime()
 	{
 		using GameHost game = new GameHost();

@@ -72,6 +72,40 @@ public class SkillTests : IDisposable
 	}
 
 	[Fact]
+	public void TheFirstMedalItsSkillAndItsUpgradeFromTheirButtons()
+	{
+		using (GameHost game = new GameHost())
+		{
+			// The first tutorial gives the Dog; a tap starts the run, and the second enemy brings
+			// the use-skill tutorial, which the first use closes.
+			game.Run("wait 1\nclick ButtonRight\nwait 1\ntap\nwait 15");
+			Engine engine = game.Engine;
+			PlayerDatabase pdb = engine.pdb;
+			Assert.Equal("Dog Medal", game.Text("Medal0/TextNama"));
+			Assert.Equal("Tap the skill button to use your medal's active skill!", game.Text("PopupTutorial/TextTutorial"));
+			game.Run("click ButtonSkill0");
+			Assert.True(pdb.tutorial_use_skill);
+			Assert.False(game.Find("PopupTutorial").activeSelf);
+			Assert.Equal(5f, engine.skillHeavyHit);
+
+			// Not enough gold: nothing. With enough, the upgrade tutorial shows, and the upgrade
+			// closes it and buys one level for its price.
+			Medal dog = pdb.ArrayMedal[0];
+			pdb.playerGold = 0;
+			engine.AddGold(9);
+			game.Run("click Medal0/ButtonUpgrade");
+			Assert.Equal(0, dog.level);
+			engine.AddGold(16);
+			Assert.Equal("You have gold! Tap the upgrade button to level up your medal.", game.Text("PopupTutorial/TextTutorial"));
+			game.Run("click Medal0/ButtonUpgrade");
+			Assert.True(pdb.tutorial_upgrade);
+			Assert.Equal(1, dog.level);
+			Assert.True(pdb.playerGold == 15);
+			Assert.Equal("ATK : 10", game.Text("Medal0/TextAttack"));
+		}
+	}
+
+	[Fact]
 	public void UsingASkillStartsItsCooldownAndACoolingSkillDoesNothing()
 	{
 		using (GameHost game = Started(new MedalDog()))
@@ -256,19 +290,22 @@ public class SkillTests : IDisposable
 	[Fact]
 	public void OneShotSkillsReachTheirReaders()
 	{
-		using (GameHost game = Started(new MedalWhale(), new MedalCow(), new MedalPig(), new MedalHamster(), new MedalDog()))
+		using (GameHost game = Started(new MedalWhale(), new MedalCow(), new MedalPig(), new MedalHamster(), new MedalDog(), new MedalSheep()))
 		{
 			Engine engine = game.Engine;
 			PlayerDatabase pdb = engine.pdb;
-			// Chest Caller: the next enemy is a treasure chest.
+			// Chest Caller: the next enemy is a treasure chest; Cheat Day: with 30% less HP.
 			Monster monster = Fight(game);
 			engine.ActivateSkill(0);
+			engine.ActivateSkill(5);
 			monster.HP = 1;
 			engine.DamageEnemy(false);
 			Assert.True(engine.skillChestCaller);
 			Monster next = Enemy(game);
 			Assert.True(next != monster && next.isTreasureChest);
 			Assert.False(engine.skillChestCaller);
+			Assert.Equal(0.7, Ratio(next.HP, pdb.getEnemyHP()), 4);
+			Assert.Equal(0f, engine.skillCheatDay);
 
 			// Double Salary doubles the next side-job reward; Smelting gives refine stones.
 			engine.ActivateSkill(1);

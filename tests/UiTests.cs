@@ -69,6 +69,40 @@ public class UiTests
 		Assert.Equal(1, calls);
 	}
 
+	static string Sprite(GameHost game, string path)
+	{
+		return game.Find(path).GetComponent<Image>().sprite.name;
+	}
+
+	[Fact]
+	public void LockedTabShowsTheNoticeAndKeepsThePage()
+	{
+		using GameHost game = new GameHost();
+		game.Run("wait 1\nclick PopupTutorial/ButtonLeft\nwait 1\ntap\nwait 0.5");
+
+		// Side jobs open at stage 15: the notice shows and the medal page stays.
+		game.Run("click ButtonTabJob\nwait 0.2");
+		Assert.True(game.Find("PopupFeatureLocked").activeSelf);
+		Assert.EndsWith("15", game.Text("PopupFeatureLocked/TextInfo"));
+		Assert.True(game.Find("TabMedal").activeSelf);
+		Assert.False(game.Find("TabJob").activeSelf);
+		Assert.Equal("UI/tab_medal_selected", Sprite(game, "ButtonTabMedal"));
+		Assert.Equal("UI/tab_job", Sprite(game, "ButtonTabJob"));
+
+		// A tap in the first half second leaves it; a later one closes it.
+		game.Run("tap\nwait 0.2");
+		Assert.True(game.Find("PopupFeatureLocked").activeSelf);
+		game.Run("wait 0.2\ntap\nwait 0.1");
+		Assert.False(game.Find("PopupFeatureLocked").activeSelf);
+
+		// An open tab shows its page and lights its button.
+		game.Run("click ButtonTabShop");
+		Assert.True(game.Find("TabShop").activeSelf);
+		Assert.False(game.Find("TabMedal").activeSelf);
+		Assert.Equal("UI/tab_shop_selected", Sprite(game, "ButtonTabShop"));
+		Assert.Equal("UI/tab_medal", Sprite(game, "ButtonTabMedal"));
+	}
+
 	[Fact]
 	public void MissingLanguageKeyFallsBackToTheKey()
 	{
