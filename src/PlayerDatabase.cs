@@ -1,12 +1,12 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// The save: everything BossManager writes to disk. A new game starts on stage 1, step 1.
-/// The other parts keep their members in PlayerDatabase partial files.
 /// </summary>
 [System.Serializable]
-public partial class PlayerDatabase
+public class PlayerDatabase
 {
 	#region Progress
 	public double_evrac playerGold 			= 0;
@@ -345,4 +345,333 @@ public partial class PlayerDatabase
 		temp += getEquipmentStats(Equipment.enumStatsSkill.OfflineGold)/100f;
 		return temp;
 	}
+
+	#region Medal
+	/// <summary>
+	/// Strength of the timed skills Roar, Power Surge and Enhanced Weapons as a fraction (0.5 is
+	/// +50%). Engine counts their durations down and zeroes these when they end; the durations are
+	/// not saved, so neither are these.
+	/// </summary>
+	[System.NonSerialized] public float skillRoarNumber;
+	[System.NonSerialized] public float skillPowersurgeNumber;
+	[System.NonSerialized] public float skillEnhancedWeaponsNumber;
+
+	/// <summary>
+	/// A new medal of a random kind. Engine.AddMedal stacks it onto a medal of the same name.
+	/// </summary>
+	public Medal GetRandomMedalLoot()
+	{
+		int pick = Random.Range(0, Tuning.medalKinds.Length);
+		return (Medal)System.Activator.CreateInstance(Tuning.medalKinds[pick]);
+	}
+
+	/// <summary>
+	/// The owned medal of that name (Medal.nama), or null when the player has none.
+	/// </summary>
+	public Medal getMedalByName(string what)
+	{
+		foreach(Medal m in ArrayMedal)
+		{
+			if(m.nama == what)
+			{
+				return m;
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// The sum of a passive skill's number over the active medals (the first six, the medal rows);
+	/// unlearned skills give 0.
+	/// </summary>
+	public float getSkillNumberAccumulative(Skill.SkillType what)
+	{
+		float temp = 0;
+		for(int i = 0; i < ArrayMedal.Count && i < 6; i++)
+		{
+			Skill s = ArrayMedal[i].getSkill(what);
+			if(s != null)
+			{
+				temp += s.getSkillNumber(false);
+			}
+		}
+		return temp;
+	}
+	#endregion
+
+	#region Guardian
+	public double_evrac playerRebirthToken = 0;
+	public int rebirthCounter = 0;
+	public List<Guardian> ArrayGuardian = new List<Guardian>();
+
+	/// <summary>
+	/// Effect number of the owned guardian of that kind at its level, 0 when not owned.
+	/// </summary>
+	public float getGuardianNumberAccumulative(Guardian.EnumGuardianType what)
+	{
+		foreach(Guardian g in ArrayGuardian)
+		{
+			if(g.guardianType == what)
+				return g.getGuardianNumber(g.level);
+		}
+		return 0;
+	}
+
+	/// <summary>
+	/// 5 x (owned + 1)^2 tokens: 5 for the first guardian, 20 for the second, 605 for the last.
+	/// </summary>
+	public double_evrac getCostSummonGuardian()
+	{
+		int next = ArrayGuardian.Count + 1;
+		double_evrac temp = 5 * next * next;
+		return temp;
+	}
+	#endregion
+
+	#region Achievement
+	public List<Achievement> ArrayAchievement = NewArrayAchievement();
+	/// <summary>
+	/// The achievement tab stays locked until the first achievement is cleared.
+	/// </summary>
+	public bool hasUnlockedAchievements = false;
+
+	static List<Achievement> NewArrayAchievement()
+	{
+		List<Achievement> temp = new List<Achievement>();
+		int count = System.Enum.GetValues(typeof(Achievement.enumAchievement)).Length;
+		for(int i = 0; i < count; i++)
+		{
+			temp.Add(new Achievement((Achievement.enumAchievement)i));
+		}
+		return temp;
+	}
+
+	public Achievement getAchievement(Achievement.enumAchievement what)
+	{
+		foreach(Achievement a in ArrayAchievement)
+		{
+			if(a.achievementType == what)
+				return a;
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Clears, once each, every achievement of this counter whose goal number has reached: its
+	/// diamonds are added and its toast shown (a later one in the same call replaces the toast).
+	/// </summary>
+	public void TryClearAchievement(Achievement.enumNumberUsed counter, double_evrac number, Engine engine)
+	{
+		bool anyCleared = false;
+		foreach(Achievement a in ArrayAchievement)
+		{
+			if(!a.cleared && a.numberUsedAchievement == counter && number >= a.goalNumber)
+			{
+				a.cleared = true;
+				anyCleared = true;
+				engine.AddDiamond(a.diamondReward);
+				engine.popupAchievementClear.ShowPopup(a);
+			}
+		}
+		if(anyCleared)
+		{
+			if(!hasUnlockedAchievements)
+			{
+				hasUnlockedAchievements = true;
+				engine.RefreshBottomTab();
+			}
+			engine.RefreshTabAchievement();
+		}
+	}
+	#endregion
+
+	#region Equipment
+	// Four slots; an empty slot holds an Equipment with no name.
+	public Equipment[] arrayEquipment = { new Equipment(), new Equipment(), new Equipment(), new Equipment() };
+	public List<Equipment> arrayInventoryEquipment = new List<Equipment>();
+
+	// Seconds (Misc.GetCurrentSeconds) when crafting started; 0 when nothing is crafting.
+	public int craftingTimeStart = 0;
+	public int craftingHour = 0;
+	public int craftingTimeMaximumSeconds = 0;
+	public int achievementEquipmentCrafted = 0;
+
+	public bool hasUnlockedEquipments = false;
+
+	public List<Costume> ArrayCostume = new List<Costume>() { new Costume(Costume.enumCostumeName.Default) };
+	public Costume playerCostume;
+
+	/// <summary>
+	/// Summed percent (seconds for BossTimer) of a stat over the equipped items. The blunt set adds
+	/// to GoldPlus and the pocket set to AttackSpeed.
+	/// </summary>
+	public float getEquipmentStats(Equipment.enumStatsSkill what)
+	{
+		float temp = 0;
+		if(arrayEquipment != null){
+			foreach(Equipment current in arrayEquipment){
+				if(current != null){
+					temp += current.getStats(what);
+				}
+			}
+		}
+		if(what == Equipment.enumStatsSkill.GoldPlus){
+			temp += getEquipmentSetBonus(Equipment.enumWeaponSet.setBluntWeapon,Tuning.bluntWeaponSetBonus);
+		}
+		else if(what == Equipment.enumStatsSkill.AttackSpeed){
+			temp += getEquipmentSetBonus(Equipment.enumWeaponSet.setPocketWeapon,Tuning.pocketWeaponSetBonus);
+		}
+		return temp;
+	}
+
+	/// <summary>
+	/// ATK percent from equipment: the equipped items (raised by Enhanced Weapons while it lasts),
+	/// the sharp set bonus and the Weaponry skill.
+	/// </summary>
+	public float getAttackEquipment()
+	{
+		float temp = 0;
+		if(arrayEquipment != null){
+			foreach(Equipment current in arrayEquipment){
+				if(current != null){
+					temp += current.getAttack(false);
+				}
+			}
+		}
+		temp += temp*skillEnhancedWeaponsNumber;
+		temp += getEquipmentSetBonus(Equipment.enumWeaponSet.setSharpWeapon,Tuning.sharpWeaponSetBonus);
+		temp += getSkillNumberAccumulative(Skill.SkillType.Weaponry);
+		return temp;
+	}
+
+	/// <summary>
+	/// The bonus table is read at the count of equipped items of the set, less one: two sharp
+	/// items read sharpWeaponSetBonus[1].
+	/// </summary>
+	private float getEquipmentSetBonus(Equipment.enumWeaponSet set, int[] bonus)
+	{
+		int count = 0;
+		if(arrayEquipment != null){
+			foreach(Equipment current in arrayEquipment){
+				if(current != null && current.getWeaponSet(this) == set){
+					count ++;
+				}
+			}
+		}
+		if(count <= 0){
+			return 0;
+		}
+		return bonus[System.Math.Min(count,bonus.Length) - 1];
+	}
+
+	/// <summary>
+	/// Items first, best rarity then highest level; refine stones last, all together.
+	/// </summary>
+	public void ReorderEquipment()
+	{
+		List<Equipment> sorted = arrayInventoryEquipment.OrderBy(e => e.isRefineStone).ThenByDescending(e => e.rarity).ThenByDescending(e => e.level).ToList();
+		arrayInventoryEquipment.Clear();
+		arrayInventoryEquipment.AddRange(sorted);
+	}
+
+	public void AddRefineStone(int number)
+	{
+		for(int i = 0; i < number; i ++){
+			Equipment stone = new Equipment();
+			stone.nama = "Refine Stone";
+			stone.SpriteName = "equipment/refine_stone";
+			stone.isRefineStone = true;
+			arrayInventoryEquipment.Add(stone);
+		}
+	}
+
+	/// <summary>
+	/// The costume worn; the first one owned until the player picks another.
+	/// </summary>
+	public Costume getPlayerCostume()
+	{
+		if(playerCostume == null){
+			if(ArrayCostume.Count <= 0){
+				ArrayCostume.Add(new Costume(Costume.enumCostumeName.Default));
+			}
+			playerCostume = ArrayCostume[0];
+		}
+		return playerCostume;
+	}
+	#endregion
+
+	#region Job
+	/// <summary>
+	/// The three side jobs, filled by JobManager.Ctr.
+	/// </summary>
+	public List<Job> ArrayJob = new List<Job>();
+	/// <summary>
+	/// Set by ProgressMiniStage once the stage reaches Tuning.levelReqJob.
+	/// </summary>
+	public bool hasUnlockedJob = false;
+	/// <summary>
+	/// Misc.GetCurrentMinutes() of the last free refresh; 0 when never used.
+	/// </summary>
+	public int cooldownRefreshJob = 0;
+	/// <summary>
+	/// Misc.GetCurrentMinutes() of the last refresh after a video; 0 when never used.
+	/// </summary>
+	public int cooldownRefreshJobWatchAds = 0;
+	public int achievementJobFinish = 0;
+	#endregion
+
+	#region Shop
+	/// <summary>
+	/// ATK x2 bought with diamonds; read in Medal.getAttackAtLevel.
+	/// </summary>
+	public bool shopAtkMultiplier = false;
+	/// <summary>
+	/// Enemy gold x2 bought with diamonds; read in getMonsterGoldPlus.
+	/// </summary>
+	public bool shopGoldMultiplier = false;
+	/// <summary>
+	/// ATK x2 bought with money; read in Medal.getAttackAtLevel.
+	/// </summary>
+	public bool cashDoubleATK = false;
+	/// <summary>
+	/// Misc.GetCurrentSeconds() when the ATK video was watched, 0 when no boost runs. The boost
+	/// lasts Tuning.durationATKAds seconds.
+	/// </summary>
+	public int ads_double_attack = 0;
+	/// <summary>
+	/// Misc.GetCurrentSeconds() when the gold video was watched, 0 when no boost runs. The boost
+	/// lasts Tuning.durationGoldAds seconds.
+	/// </summary>
+	public int ads_double_gold = 0;
+	/// <summary>
+	/// Misc.GetCurrentSeconds() when the diamond video was watched; 0 when never.
+	/// </summary>
+	public int shopCooldownWatchVideo = 0;
+
+	/// <summary>
+	/// True while the gold video boost runs. A boost whose time is over is cleared here, as the
+	/// shop tab's countdown does, so it ends even while the shop is closed.
+	/// </summary>
+	public bool GetIsGoldAdsActive()
+	{
+		if (ads_double_gold > 0 && Misc.GetCurrentSeconds() - ads_double_gold > Tuning.durationGoldAds)
+		{
+			ads_double_gold = 0;
+		}
+		return ads_double_gold > 0;
+	}
+
+	/// <summary>
+	/// True while the ATK video boost runs; cleared like the gold boost, which also ends the
+	/// hero's particle (HeroPrefab watches ads_double_attack).
+	/// </summary>
+	public bool GetIsAtkAdsActive()
+	{
+		if (ads_double_attack > 0 && Misc.GetCurrentSeconds() - ads_double_attack > Tuning.durationATKAds)
+		{
+			ads_double_attack = 0;
+		}
+		return ads_double_attack > 0;
+	}
+	#endregion
 }
