@@ -75,10 +75,6 @@ public class ButtonSkill : ClickableGenericButton
 	/// </summary>
 	public override void ButtonClick(string what)
 	{
-		if(engine == null)
-		{
-			return;
-		}
 		engine.popupTutorial.ButtonClick("ButtonSkill");
 		engine.ButtonClick(what);
 	}

@@ -1,6 +1,6 @@
 /// <summary>
-/// An outfit for the hero. nama and desc are text keys; the hero's sprites are
-/// hero/heroSpriteName_idle_1 and so on.
+/// An outfit for the hero; a new Costume is the maid dress. nama and desc are text keys; the
+/// hero's sprites are hero/heroSpriteName_idle_1 and so on.
 /// </summary>
 [System.Serializable]
 public class Costume
@@ -10,36 +10,18 @@ public class Costume
 		Default		,
 		BlueJacket	,
 	}
-	public enumCostumeName costumeName	= Costume.enumCostumeName.Default;
-	public string 	nama				= "";
-	public string 	desc				= "";
-	public string 	SpriteName			= "";
-	public string 	heroSpriteName		= "";
-
-	public Costume()
-	{
-
-	}
-
-	public Costume(enumCostumeName name)
-	{
-		ctr(name);
-	}
+	public string 	nama				= "Maid Dress";
+	public string 	desc				= "MaidDressDesc";
+	public string 	SpriteName			= "costume/maid_dress";
+	public string 	heroSpriteName		= "maid";
 
 	public void ctr(enumCostumeName name)
 	{
-		costumeName = name;
 		if(name == Costume.enumCostumeName.BlueJacket){
 			nama = "Blue Jacket";
 			desc = "BlueJacketDesc";
 			SpriteName = "costume/blue_jacket";
 			heroSpriteName = "maid_bluejacket";
-		}
-		else{
-			nama = "Maid Dress";
-			desc = "MaidDressDesc";
-			SpriteName = "costume/maid_dress";
-			heroSpriteName = "maid";
 		}
 	}
 }

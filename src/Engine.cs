@@ -2330,8 +2330,8 @@ public partial class Engine : MonoBehaviour
 
     public void ActivateSkill(int numb)
     {
-        // Only the six medal rows have skill buttons; a row without a medal has nothing to use.
-        if (numb < 0 || numb >= 6 || numb >= pdb.ArrayMedal.Count)
+        // A row without a medal has nothing to use.
+        if (numb >= pdb.ArrayMedal.Count)
         {
             return;
         }
@@ -2360,7 +2360,7 @@ public partial class Engine : MonoBehaviour
 
         // The numbers are percents (tenths of a percent for Steal Gold) or seconds, as the skill
         // descriptions show them; the fields hold fractions and multipliers.
-        float number = effect.getSkillNumber(false);
+        float number = effect.getSkillNumber();
         Skill.SkillType type = effect.skillType;
         if (type == Skill.SkillType.HeavyHit)
         {

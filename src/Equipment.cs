@@ -69,11 +69,11 @@ public class Equipment
 		enumStatsSkill.CraftingTime, enumStatsSkill.RebirthPoint, enumStatsSkill.BossTimer, enumStatsSkill.OfflineGold,
 	};
 	static readonly string[] arrayNameSuffix = { "of the Smith", "of Rebirth", "of Patience", "of Dreams" };
-
-	public Equipment()
-	{
-
-	}
+	// Text keys of the stats, in the order of enumStatsSkill.
+	static readonly string[] arrayStatsName = {
+		"Crafting Time", "Rebirth Point", "Monster Gold", "Critical Chance",
+		"Critical Damage", "Attack Speed", "Boss Timer", "Offline Gold",
+	};
 
 	/// <summary>
 	/// A new item. The rarity is rolled on the chance table of the crafting hours: 8 hours gives
@@ -90,7 +90,6 @@ public class Equipment
 		}
 		int roll = Random.Range(0,100);
 		int total = 0;
-		rarity = Equipment.enumRarity.Common;
 		for(int i = 0; i < chance.Length; i ++){
 			total += chance[i];
 			if(roll < total){
@@ -103,11 +102,6 @@ public class Equipment
 		nama = arrayNama[index];
 		SpriteName = "equipment/" + nama.ToLower().Replace(" ","_");
 		weaponSet = (enumWeaponSet)(index/3 + 1);
-
-		level = 1;
-		exp = 0;
-		maxExp = Tuning.equipmentMaxExp;
-		isRefineStone = false;
 		attackPerLevel = Tuning.equipmentAttackPerLevel[(int)rarity];
 
 		RandomizePrefixSuffix();
@@ -119,9 +113,6 @@ public class Equipment
 	/// </summary>
 	public void RandomizePrefixSuffix()
 	{
-		if(isRefineStone || string.IsNullOrEmpty(nama)){
-			return;
-		}
 		statsPrefix = arrayStatsPrefix[Random.Range(0,arrayStatsPrefix.Length)];
 		valuePrefix = Tuning.equipmentStatsValue[(int)statsPrefix] * ((int)rarity + 1);
 		statsSuffix = arrayStatsSuffix[Random.Range(0,arrayStatsSuffix.Length)];
@@ -172,11 +163,7 @@ public class Equipment
 	/// </summary>
 	public int getLevel(bool useRefineExp)
 	{
-		int temp = exp;
-		if(useRefineExp){
-			temp += refineExp;
-		}
-		return level + temp/maxExp;
+		return level + getTotalExp(useRefineExp)/maxExp;
 	}
 
 	/// <summary>
@@ -184,11 +171,12 @@ public class Equipment
 	/// </summary>
 	public int getExp(bool useRefineExp)
 	{
-		int temp = exp;
-		if(useRefineExp){
-			temp += refineExp;
-		}
-		return temp%maxExp;
+		return getTotalExp(useRefineExp)%maxExp;
+	}
+
+	private int getTotalExp(bool useRefineExp)
+	{
+		return useRefineExp ? exp + refineExp : exp;
 	}
 
 	/// <summary>
@@ -226,16 +214,11 @@ public class Equipment
 		return weaponSet;
 	}
 
-	public string getInfoString(bool useRefineExp)
-	{
-		return getInfoString(useRefineExp,0);
-	}
-
 	/// <summary>
 	/// One line for ATK, one for each stat. enhancedWeapons is pdb.skillEnhancedWeaponsNumber, the
 	/// fraction Enhanced Weapons adds to the items' ATK while it lasts.
 	/// </summary>
-	public string getInfoString(bool useRefineExp, float enhancedWeapons)
+	public string getInfoString(bool useRefineExp, float enhancedWeapons = 0)
 	{
 		if(isRefineStone){
 			return LanguageManager.GetStringUI("Refine Stone Desc");
@@ -250,28 +233,12 @@ public class Equipment
 
 	private string getStatsString(enumStatsSkill what, float value)
 	{
-		if(what == Equipment.enumStatsSkill.CraftingTime){
-			return LanguageManager.GetStringUI("Crafting Time") + " -" + value + "%";
-		}
-		if(what == Equipment.enumStatsSkill.RebirthPoint){
-			return LanguageManager.GetStringUI("Rebirth Point") + " +" + value + "%";
-		}
-		if(what == Equipment.enumStatsSkill.GoldPlus){
-			return LanguageManager.GetStringUI("Monster Gold") + " +" + value + "%";
-		}
-		if(what == Equipment.enumStatsSkill.CriticalChance){
-			return LanguageManager.GetStringUI("Critical Chance") + " +" + value + "%";
-		}
-		if(what == Equipment.enumStatsSkill.CriticalDamage){
-			return LanguageManager.GetStringUI("Critical Damage") + " +" + value + "%";
-		}
-		if(what == Equipment.enumStatsSkill.AttackSpeed){
-			return LanguageManager.GetStringUI("Attack Speed") + " +" + value + "%";
-		}
+		string temp = LanguageManager.GetStringUI(arrayStatsName[(int)what]);
+		temp += (what == Equipment.enumStatsSkill.CraftingTime ? " -" : " +") + value;
 		if(what == Equipment.enumStatsSkill.BossTimer){
-			return LanguageManager.GetStringUI("Boss Timer") + " +" + value + " " + LanguageManager.GetStringUI("sec");
+			return temp + " " + LanguageManager.GetStringUI("sec");
 		}
-		return LanguageManager.GetStringUI("Offline Gold") + " +" + value + "%";
+		return temp + "%";
 	}
 
 	/// <summary>
@@ -293,9 +260,6 @@ public class Equipment
 	public void removeMaterial(Equipment what, PlayerDatabase pdb)
 	{
 		refineExp -= what.getRefineExpValue();
-		if(refineExp < 0){
-			refineExp = 0;
-		}
 	}
 
 	public void clearRefineMaterial()

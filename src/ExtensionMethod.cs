@@ -138,7 +138,6 @@ public static class ExtensionMethod
 		tween.EndVariable = end;
 		tween.AnimationTime = time;
 		tween.animationDelay = delay;
-		tween.currentTime = 0f;
 		tween.CallbackFunction = callback;
 		TweenManager.GetShared().AddTween(tween);
 	}

@@ -64,11 +64,7 @@ public class Job
 		{
 			maxProgressNumber = Random.Range(30, 81);
 		}
-		else if (jobName == enumJobName.BeatBosses)
-		{
-			maxProgressNumber = Random.Range(2, 6);
-		}
-		else if (jobName == enumJobName.BeatTreasureChest)
+		else if (jobName == enumJobName.BeatBosses || jobName == enumJobName.BeatTreasureChest)
 		{
 			maxProgressNumber = Random.Range(2, 6);
 		}

@@ -27,26 +27,14 @@ public class LanguageManager
 	static void LoadTexts()
 	{
 		arrayText = new Dictionary<string, string>();
-		TextAsset asset = Resources.Load<TextAsset>("English");
-		if (asset == null)
-		{
-			Debug.Log("English texts not found");
-			return;
-		}
-		string[] lines = asset.text.Split('\n');
-		foreach (string raw in lines)
+		foreach (string raw in Resources.Load<TextAsset>("English").text.Split('\n'))
 		{
 			string line = raw.TrimEnd('\r');
-			if (line.Trim().Length == 0 || line.StartsWith("#"))
-			{
-				continue;
-			}
 			int index = line.IndexOf('=');
-			if (index < 0)
+			if (index > 0 && !line.StartsWith("#"))
 			{
-				continue;
+				arrayText[line.Substring(0, index)] = line.Substring(index + 1).Replace("\\n", "\n");
 			}
-			arrayText[line.Substring(0, index)] = line.Substring(index + 1).Replace("\\n", "\n");
 		}
 	}
 }

@@ -12,17 +12,12 @@ public class ParticleManager
 	/// </summary>
 	static float particleLifetime = 3f;
 
-	public static ParticleSystem Create(string name, Vector3 position)
-	{
-		return Create(name, position, false);
-	}
-
 	/// <summary>
 	/// Returns null when the Particle option is off and alwaysCreate is false.
 	/// </summary>
-	public static ParticleSystem Create(string name, Vector3 position, bool alwaysCreate)
+	public static ParticleSystem Create(string name, Vector3 position, bool alwaysCreate = false)
 	{
-		bool isParticleOn = IsParticleOn();
+		bool isParticleOn = BossManager.sharedBossManager.playerDatabase.optionParticle;
 		if (!alwaysCreate && !isParticleOn)
 		{
 			return null;
@@ -37,14 +32,5 @@ public class ParticleManager
 			particle.Stop();
 		}
 		return particle;
-	}
-
-	static bool IsParticleOn()
-	{
-		if (BossManager.sharedBossManager == null || BossManager.sharedBossManager.playerDatabase == null)
-		{
-			return true;
-		}
-		return BossManager.sharedBossManager.playerDatabase.optionParticle;
 	}
 }

@@ -392,7 +392,7 @@ public class PlayerDatabase
 			Skill s = ArrayMedal[i].getSkill(what);
 			if(s != null)
 			{
-				temp += s.getSkillNumber(false);
+				temp += s.getSkillNumber();
 			}
 		}
 		return temp;
@@ -498,7 +498,7 @@ public class PlayerDatabase
 
 	public bool hasUnlockedEquipments = false;
 
-	public List<Costume> ArrayCostume = new List<Costume>() { new Costume(Costume.enumCostumeName.Default) };
+	public List<Costume> ArrayCostume = new List<Costume>() { new Costume() };
 	public Costume playerCostume;
 
 	/// <summary>
@@ -508,11 +508,9 @@ public class PlayerDatabase
 	public float getEquipmentStats(Equipment.enumStatsSkill what)
 	{
 		float temp = 0;
-		if(arrayEquipment != null){
-			foreach(Equipment current in arrayEquipment){
-				if(current != null){
-					temp += current.getStats(what);
-				}
+		foreach(Equipment current in arrayEquipment){
+			if(current != null){
+				temp += current.getStats(what);
 			}
 		}
 		if(what == Equipment.enumStatsSkill.GoldPlus){
@@ -531,11 +529,9 @@ public class PlayerDatabase
 	public float getAttackEquipment()
 	{
 		float temp = 0;
-		if(arrayEquipment != null){
-			foreach(Equipment current in arrayEquipment){
-				if(current != null){
-					temp += current.getAttack(false);
-				}
+		foreach(Equipment current in arrayEquipment){
+			if(current != null){
+				temp += current.getAttack(false);
 			}
 		}
 		temp += temp*skillEnhancedWeaponsNumber;
@@ -551,17 +547,15 @@ public class PlayerDatabase
 	private float getEquipmentSetBonus(Equipment.enumWeaponSet set, int[] bonus)
 	{
 		int count = 0;
-		if(arrayEquipment != null){
-			foreach(Equipment current in arrayEquipment){
-				if(current != null && current.getWeaponSet(this) == set){
-					count ++;
-				}
+		foreach(Equipment current in arrayEquipment){
+			if(current != null && current.getWeaponSet(this) == set){
+				count ++;
 			}
 		}
 		if(count <= 0){
 			return 0;
 		}
-		return bonus[System.Math.Min(count,bonus.Length) - 1];
+		return bonus[count - 1];
 	}
 
 	/// <summary>
@@ -591,9 +585,6 @@ public class PlayerDatabase
 	public Costume getPlayerCostume()
 	{
 		if(playerCostume == null){
-			if(ArrayCostume.Count <= 0){
-				ArrayCostume.Add(new Costume(Costume.enumCostumeName.Default));
-			}
 			playerCostume = ArrayCostume[0];
 		}
 		return playerCostume;

@@ -33,21 +33,14 @@ public class PrefabShop : ClickableGenericButton
 		}
 
 		string price = getPrice().ToString();
-		if (shopItem == enumShopItem.AtkMultiplier)
-		{
-			TextTitle.text = LanguageManager.GetStringUI("ShopAtkMultiplier");
-		}
-		else if (shopItem == enumShopItem.GoldMultiplier)
-		{
-			TextTitle.text = LanguageManager.GetStringUI("ShopGoldMultiplier");
-		}
-		else if (shopItem == enumShopItem.CostumeBlueJacket)
+		// The title's key is "Shop" and the item, as "ShopAtkMultiplier"; a costume shows its name.
+		TextTitle.text = LanguageManager.GetStringUI("Shop" + shopItem.ToString());
+		if (shopItem == enumShopItem.CostumeBlueJacket)
 		{
 			TextTitle.text = LanguageManager.GetStringUI(getCostume().nama);
 		}
 		else if (shopItem == enumShopItem.CashDoubleATK)
 		{
-			TextTitle.text = LanguageManager.GetStringUI("ShopCashDoubleATK");
 			// Bought with money: the store gives the price.
 			price = engine.purchaser.getProductPrice("double_atk");
 		}

@@ -85,91 +85,52 @@ public class Skill
 
 		switch(_type)
 		{
-			// Percent of the damage of the next hit.
 			case SkillType.HeavyHit:		setActive("Heavy Hit",			10, 500, 100, 30);	break;
-			// Percent faster for the next Tuning.skillRapidAttackCount attacks.
 			case SkillType.RapidAttack:		setActive("Rapid Attack",		10, 100, 20, 40);	break;
-			// Seconds of pressing every button once a second.
 			case SkillType.Automatron:		setActive("Automatron",			10, 10, 2, 120);	break;
-			// Percent more gold for Tuning.skillEasterEggDuration seconds.
 			case SkillType.EasterEgg:		setActive("Easter Egg",			10, 100, 20, 60);	break;
-			// Percent faster attacks for Tuning.skillGallopDuration seconds.
 			case SkillType.Gallop:			setActive("Gallop",				10, 50, 10, 60);	break;
-			// Percent more damage for the next Tuning.skillBigPunchCount hits.
 			case SkillType.BigPunch:		setActive("Big Punch",			10, 100, 25, 45);	break;
-			// Percent more gold from the next enemy beaten.
 			case SkillType.MidasTouch:		setActive("Midas Touch",		10, 500, 100, 45);	break;
-			// Percent more ATK of Predator medals for Tuning.skillRoarDuration seconds.
 			case SkillType.Roar:			setActive("Roar",				10, 50, 10, 60);	break;
-			// Percent more critical damage for Tuning.skillEagleEyeDuration seconds.
 			case SkillType.EagleEye:		setActive("Eagle Eye",			10, 100, 20, 60);	break;
-			// Percent more ATK of the Crocodile medal for Tuning.skillPowersurgeDuration seconds.
 			case SkillType.PowerSurge:		setActive("Power Surge",		10, 100, 25, 60);	break;
-			// Percent of the damage of the next hit, twice that on a boss.
 			case SkillType.Bite:			setActive("Bite",				10, 300, 50, 30);	break;
-			// Percent of the damage of the next hit, twice that on a normal enemy.
 			case SkillType.Stomp:			setActive("Stomp",				10, 300, 50, 30);	break;
 			// Tenths of a percent of the enemy's gold stolen by each hit (shown as yyy%).
 			case SkillType.StealGold:		setActive("Steal Gold",			10, 50, 10, 60);	break;
-			// Seconds off the cooldown (Medal.getSkillActiveMaxCooldown).
 			case SkillType.ChestCaller:		setActive("Chest Caller",		10, 0, 15, 300);	break;
-			// Seconds of the higher critical chance.
 			case SkillType.HugeImpact:		setActive("Huge Impact",		10, 10, 2, 60);		break;
-			// Percent less HP of the next enemy.
 			case SkillType.CheatDay:		setActive("Cheat Day",			10, 30, 5, 60);		break;
-			// Seconds off the cooldown (Medal.getSkillActiveMaxCooldown).
 			case SkillType.DoubleSalary:	setActive("Double Salary",		10, 0, 30, 600);	break;
-			// Percent more equipment ATK for Tuning.skillEnhancedWeaponsDuration seconds.
 			case SkillType.EnhancedWeapons:	setActive("Enhanced Weapons",	10, 50, 10, 60);	break;
-			// Seconds off the cooldown (Medal.getSkillActiveMaxCooldown).
 			case SkillType.Smelting:		setActive("Smelting",			10, 0, 30, 600);	break;
 			// Uses the last skill again with its own number, so it has nothing to level.
 			case SkillType.Mimicry:			setActive("Mimicry",			1, 0, 0, 90);		break;
 
-			// Percent more damage on the first hit on an enemy.
 			case SkillType.FirstStrike:		setPassive("First Strike",		20);	break;
-			// Percent chance of a second hit.
 			case SkillType.SecondHand:		setPassive("Second Hand",		2);		break;
-			// Seconds off the side-job refresh wait per attack.
 			case SkillType.FastCheck:		setPassive("Fast Check",		1);		break;
-			// Seconds off this medal's skill cooldown per attack.
 			case SkillType.Impatient:		setPassive("Impatient",			0.1f);	break;
-			// Percent more ATK of this medal.
 			case SkillType.BasicInstinct:	setPassive("Basic Instinct",	10);	break;
 			case SkillType.HunterInstinct:	setPassive("Hunter Instinct",	15);	break;
-			// Percent off this medal's upgrade cost.
 			case SkillType.LowMaintenance:	setPassive("Low Maintenance",	3);		break;
-			// Percent off the upgrade cost of Herbivore / Livestock medals.
 			case SkillType.Babysitter:		setPassive("Babysitter",		2);		break;
 			case SkillType.Poultry:			setPassive("Poultry",			2);		break;
-			// Percent off the crafting time.
 			case SkillType.HighHeat:		setPassive("High Heat",			3);		break;
-			// Percent more rebirth points.
 			case SkillType.LongLifespan:	setPassive("Long Lifespan",		5);		break;
-			// Percent more critical damage.
 			case SkillType.WeakSpot:		setPassive("Weak Spot",			10);	break;
-			// Percent more enemy gold.
 			case SkillType.RichieRich:		setPassive("Richie Rich",		10);	break;
-			// Percent faster attacks.
 			case SkillType.FastReflex:		setPassive("Fast Reflex",		3);		break;
-			// Percent more treasure chest gold.
 			case SkillType.FarmInstinct:	setPassive("Farm Instinct",		20);	break;
-			// Percent chance of 10x gold.
 			case SkillType.Fortune:			setPassive("Fortune",			0.2f);	break;
-			// Percent more damage to normal enemies / bosses.
 			case SkillType.MonsterKiller:	setPassive("Monster Killer",	10);	break;
 			case SkillType.BossKiller:		setPassive("Boss Killer",		10);	break;
-			// Percent critical chance.
 			case SkillType.LuckySeven:		setPassive("Lucky Seven",		1);		break;
-			// Seconds more on the boss timer.
 			case SkillType.Constitution:	setPassive("Constitution",		1);		break;
-			// Percent more offline gold.
 			case SkillType.OfflineCable:	setPassive("Offline Cable",		10);	break;
-			// Percent more chance of a medal from a boss.
 			case SkillType.Tracking:		setPassive("Tracking",			2);		break;
-			// Percent chance of a treasure chest.
 			case SkillType.TreasureHunter:	setPassive("Treasure Hunter",	1);		break;
-			// Percent more equipment ATK.
 			case SkillType.Weaponry:		setPassive("Weaponry",			10);	break;
 		}
 	}
@@ -196,20 +157,13 @@ public class Skill
 		skillMaxLevel = 10;
 		numberBase = _perLevel;
 		numberPerLevel = _perLevel;
-		skillMaxCooldown = 0;
-		skillLevel = 0;
-	}
-
-	public float getSkillNumber()
-	{
-		return getSkillNumber(false);
 	}
 
 	/// <summary>
 	/// The skill's number at its level. A skill not learned gives 0, unless showNotLearned asks
 	/// for the number it would have at level 1 (the medal info popup shows that).
 	/// </summary>
-	public float getSkillNumber(bool showNotLearned)
+	public float getSkillNumber(bool showNotLearned = false)
 	{
 		int lvl = skillLevel;
 		if(lvl <= 0)

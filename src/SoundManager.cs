@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Plays the music and the sound effects from Resources/Music and Resources/Sound. Sound effects
@@ -9,16 +8,15 @@ public class SoundManager
 {
 	static AudioSource musicSource;
 	static AudioSource sfxSource;
-	static Dictionary<string, AudioClip> arrayClip = new Dictionary<string, AudioClip>();
 	// Pitch variation is only for the ear, so it does not draw on the game's random numbers.
 	static System.Random randomPitch = new System.Random();
 
 	public static void playMusic(string name)
 	{
 		CheckSource();
-		musicSource.clip = GetClip("Music/" + name);
+		musicSource.clip = Resources.Load<AudioClip>("Music/" + name);
 		musicSource.loop = true;
-		musicSource.volume = IsMusicOn() ? 0.6f : 0f;
+		musicSource.volume = BossManager.sharedBossManager.playerDatabase.optionMusic ? 0.6f : 0f;
 		musicSource.Play();
 	}
 
@@ -28,23 +26,18 @@ public class SoundManager
 		musicSource.volume = volume;
 	}
 
-	public static void playAudio(string name)
-	{
-		playAudio(name, 1f, 1f, 1f);
-	}
-
 	/// <summary>
 	/// Plays at the given volume with a pitch picked between minPitch and maxPitch.
 	/// </summary>
-	public static void playAudio(string name, float volume, float minPitch, float maxPitch)
+	public static void playAudio(string name, float volume = 1f, float minPitch = 1f, float maxPitch = 1f)
 	{
-		if (!IsSFXOn())
+		if (!BossManager.sharedBossManager.playerDatabase.optionSFX)
 		{
 			return;
 		}
 		CheckSource();
 		sfxSource.pitch = minPitch + (float)randomPitch.NextDouble() * (maxPitch - minPitch);
-		sfxSource.PlayOneShot(GetClip("Sound/" + name), volume);
+		sfxSource.PlayOneShot(Resources.Load<AudioClip>("Sound/" + name), volume);
 	}
 
 	/// <summary>
@@ -58,37 +51,5 @@ public class SoundManager
 			musicSource = obj.AddComponent<AudioSource>();
 			sfxSource = obj.AddComponent<AudioSource>();
 		}
-	}
-
-	static AudioClip GetClip(string path)
-	{
-		AudioClip clip;
-		if (!arrayClip.TryGetValue(path, out clip) || clip == null)
-		{
-			clip = Resources.Load<AudioClip>(path);
-			arrayClip[path] = clip;
-		}
-		return clip;
-	}
-
-	static bool IsMusicOn()
-	{
-		PlayerDatabase pdb = GetPlayerDatabase();
-		return pdb == null || pdb.optionMusic;
-	}
-
-	static bool IsSFXOn()
-	{
-		PlayerDatabase pdb = GetPlayerDatabase();
-		return pdb == null || pdb.optionSFX;
-	}
-
-	static PlayerDatabase GetPlayerDatabase()
-	{
-		if (BossManager.sharedBossManager == null)
-		{
-			return null;
-		}
-		return BossManager.sharedBossManager.playerDatabase;
 	}
 }

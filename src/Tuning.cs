@@ -153,27 +153,7 @@ public class Tuning
 
 	public static string getSetName(Medal.enumMedalSet whatSet)
 	{
-		string nama = "Home Pet";
-		if(whatSet == Medal.enumMedalSet.Herbivore)
-		{
-			nama = "Herbivore";
-		}
-		else if(whatSet == Medal.enumMedalSet.Predator)
-		{
-			nama = "Predator";
-		}
-		else if(whatSet == Medal.enumMedalSet.Gigantic)
-		{
-			nama = "Gigantic";
-		}
-		else if(whatSet == Medal.enumMedalSet.Livestock)
-		{
-			nama = "Livestock";
-		}
-		else if(whatSet == Medal.enumMedalSet.Mythical)
-		{
-			nama = "Mythical";
-		}
+		string nama = whatSet == Medal.enumMedalSet.HomePet ? "Home Pet" : whatSet.ToString();
 		return LanguageManager.GetStringUI(nama + " Set");
 	}
 

@@ -25,34 +25,17 @@ public class TweenManager : MonoBehaviour
 
 	void Awake()
 	{
-		if(sharedTweenManager!=null && sharedTweenManager!=this)
-		{
-			Destroy(gameObject);
-		}
-		else
-		{
-			sharedTweenManager = this;
-		}
+		sharedTweenManager = this;
 	}
 
 	/// <summary>
-	/// The scene's manager, found or made on first use so the tween calls work without one placed.
+	/// The scene's manager, made on first use so the tween calls work without one placed.
 	/// </summary>
 	public static TweenManager GetShared()
 	{
 		if (sharedTweenManager == null)
 		{
-			GameObject obj = GameObject.Find("TweenManager");
-			if (obj == null)
-			{
-				obj = new GameObject("TweenManager");
-			}
-			TweenManager manager = obj.GetComponent<TweenManager>();
-			if (manager == null)
-			{
-				manager = obj.AddComponent<TweenManager>();
-			}
-			sharedTweenManager = manager;
+			new GameObject("TweenManager").AddComponent<TweenManager>();
 		}
 		return sharedTweenManager;
 	}
@@ -201,15 +184,7 @@ public class TweenManager : MonoBehaviour
 		}
 		else
 		{
-			if (tween.AnimationImage != null) { tween.AnimationImage.color = WithAlpha(tween.AnimationImage.color, value.x); }
-			if (tween.AnimationText != null) { tween.AnimationText.color = WithAlpha(tween.AnimationText.color, value.x); }
-			if (tween.AnimationSprite != null) { tween.AnimationSprite.color = WithAlpha(tween.AnimationSprite.color, value.x); }
+			Misc.SetColorAlpha(tween.AnimationObject, value.x);
 		}
-	}
-
-	static Color WithAlpha(Color c, float alpha)
-	{
-		c.a = alpha;
-		return c;
 	}
 }

@@ -38,16 +38,6 @@ public struct double_evrac
 		return FromDouble(val);
 	}
 
-	public static implicit operator double_evrac(float val)
-	{
-		return FromDouble(val);
-	}
-
-	public static implicit operator double_evrac(int val)
-	{
-		return FromDouble(val);
-	}
-
 	#region helpers
 	/// <summary>
 	/// m times 10^k, in steps so that no power of ten overflows on the way.
@@ -182,29 +172,17 @@ public struct double_evrac
 		int ea, eb;
 		Sci(a, out ma, out ea);
 		Sci(b, out mb, out eb);
-		if (mb == 0)
+		if (ea < eb)
 		{
-			return Make(ma, ea);
-		}
-		if (ma == 0)
-		{
-			return Make(mb, eb);
+			return b + a;
 		}
 		// Aligned on the larger exponent; a number too small to show in the larger one's digits
 		// is dropped.
-		if (ea >= eb)
+		if ((long)ea - eb > maxDigitsDifference)
 		{
-			if ((long)ea - eb > maxDigitsDifference)
-			{
-				return Make(ma, ea);
-			}
-			return Make(ma + Scale(mb, eb - ea), ea);
+			return Make(ma, ea);
 		}
-		if ((long)eb - ea > maxDigitsDifference)
-		{
-			return Make(mb, eb);
-		}
-		return Make(mb + Scale(ma, ea - eb), eb);
+		return Make(ma + Scale(mb, eb - ea), ea);
 	}
 
 	public static double_evrac operator -(double_evrac a, double_evrac b)
@@ -285,47 +263,27 @@ public struct double_evrac
 	#region comparison
 	public static bool operator <(double_evrac a, double_evrac b)
 	{
-		if (a._ZeroCount == 0 && b._ZeroCount == 0)
-		{
-			return a._Value < b._Value;
-		}
-		return Compare(a, b) < 0;
+		return a._ZeroCount == 0 && b._ZeroCount == 0 ? a._Value < b._Value : Compare(a, b) < 0;
 	}
 
 	public static bool operator >(double_evrac a, double_evrac b)
 	{
-		if (a._ZeroCount == 0 && b._ZeroCount == 0)
-		{
-			return a._Value > b._Value;
-		}
-		return Compare(a, b) > 0;
+		return a._ZeroCount == 0 && b._ZeroCount == 0 ? a._Value > b._Value : Compare(a, b) > 0;
 	}
 
 	public static bool operator <=(double_evrac a, double_evrac b)
 	{
-		if (a._ZeroCount == 0 && b._ZeroCount == 0)
-		{
-			return a._Value <= b._Value;
-		}
-		return Compare(a, b) <= 0;
+		return a._ZeroCount == 0 && b._ZeroCount == 0 ? a._Value <= b._Value : Compare(a, b) <= 0;
 	}
 
 	public static bool operator >=(double_evrac a, double_evrac b)
 	{
-		if (a._ZeroCount == 0 && b._ZeroCount == 0)
-		{
-			return a._Value >= b._Value;
-		}
-		return Compare(a, b) >= 0;
+		return a._ZeroCount == 0 && b._ZeroCount == 0 ? a._Value >= b._Value : Compare(a, b) >= 0;
 	}
 
 	public static bool operator ==(double_evrac a, double_evrac b)
 	{
-		if (a._ZeroCount == 0 && b._ZeroCount == 0)
-		{
-			return a._Value == b._Value;
-		}
-		return Compare(a, b) == 0;
+		return a._ZeroCount == 0 && b._ZeroCount == 0 ? a._Value == b._Value : Compare(a, b) == 0;
 	}
 
 	public static bool operator !=(double_evrac a, double_evrac b)
@@ -340,14 +298,7 @@ public struct double_evrac
 
 	public override int GetHashCode()
 	{
-		if (_ZeroCount == 0)
-		{
-			return _Value.GetHashCode();
-		}
-		double m;
-		int e;
-		Sci(this, out m, out e);
-		return m.GetHashCode() ^ (e * 397);
+		return _Value.GetHashCode() ^ _ZeroCount;
 	}
 	#endregion
 

@@ -19,7 +19,6 @@ public class GoogleManager : MonoBehaviour
 	bool isSignedIn;
 	bool isVideoLoaded;
 	bool isVideoLoading;
-	bool isBannerShown;
 	Dictionary<string, int> achievementSteps = new Dictionary<string, int>();
 
 	void Awake()
@@ -90,14 +89,13 @@ public class GoogleManager : MonoBehaviour
 		RequestRewardBasedVideo();
 	}
 
+	// No banner is drawn.
 	public void ShowBannerAds()
 	{
-		isBannerShown = true;
 	}
 
 	public void HideBannerAds()
 	{
-		isBannerShown = false;
 	}
 
 	public void RequestRewardBasedVideo()

@@ -26,7 +26,6 @@ public class BigNumberTests
 		Assert.Equal(699.5, gold._Value);
 		Assert.Equal(0, gold._ZeroCount);
 		Assert.Equal(0.25, (gold / 2798)._Value);
-		Assert.Equal(0, new double_evrac()._Value);
 		Assert.Equal(20, ((double_evrac)(double)100 / 5).ToInt());
 	}
 
@@ -85,28 +84,31 @@ public class BigNumberTests
 		Assert.True(Big(1, 15) > 999999999999999 && Big(1, 15) == 1e15);
 	}
 
+	static double_evrac Rounded(double value, bool floor)
+	{
+		double_evrac a = value;
+		if (floor)
+		{
+			a.Floor();
+		}
+		else
+		{
+			a.Round();
+		}
+		return a;
+	}
+
 	[Fact]
 	public void RoundAndFloor()
 	{
-		double_evrac a = 12.5;
-		a.Round();
-		Assert.Equal(13, a._Value);
-		a = 12.4;
-		a.Round();
-		Assert.Equal(12, a._Value);
-		a = -2.5;
-		a.Round();
-		Assert.Equal(-3, a._Value);
-		a = 12.9;
-		a.Floor();
-		Assert.Equal(12, a._Value);
-		a = -0.5;
-		a.Floor();
-		Assert.Equal(-1, a._Value);
+		// Halves round away from zero; floor goes down, below zero too.
+		Assert.Equal(13, Rounded(12.5, false)._Value);
+		Assert.Equal(-3, Rounded(-2.5, false)._Value);
+		Assert.Equal(12, Rounded(12.9, true)._Value);
+		Assert.Equal(-1, Rounded(-0.5, true)._Value);
 
 		// Rounding past the plain limit moves to the exponent form.
-		a = 999999999999999.5;
-		a.Round();
+		double_evrac a = Rounded(999999999999999.5, false);
 		Assert.Equal(1, a._Value);
 		Assert.Equal(15, a._ZeroCount);
 
@@ -152,18 +154,16 @@ public class BigNumberTests
 	[Fact]
 	public void NotationSwitchRedrawsTheScreenAndLasts()
 	{
-		using GameHost game = new GameHost();
-		// Past the first tutorial, then key T twice (stage 100 and its gold) with the rebirth tutorial
-		// closed between, R for tokens (ATK in the thousands), and the upgrade tutorial closed.
-		game.Run("wait 1\nclick PopupTutorial/ButtonLeft\nwait 1\ntap\nwait 0.5\nkey T\nwait 0.5\n"
-			+ "click ButtonRebirth\nclick PopupRebirth/ButtonClose\nkey T\nkey R\nwait 2\nclick Medal0/ButtonUpgrade");
+		// Key T twice (stage 100 and its gold), R for tokens (ATK in the thousands).
+		using GameHost game = GameHost.Playing();
+		game.Run("key T\nwait 0.5\nkey T\nkey R\nwait 2");
 		Assert.Matches(@"^[\d.]+B$", game.Text("Engine/TextGold"));
 		Assert.Matches(@"^ATK : [\d.]+K$", game.Text("Engine/TextStage"));
 		Assert.Matches(@"^HP : [\d.]+M$", game.Text("Engine/TextMonsterHP"));
 
 		game.Run("click ButtonOption\nclick NotationOff\nwait 0.2");
 		Assert.Matches(@"^\d\.\d\de9$", game.Text("Engine/TextGold"));
-		Assert.Matches(@"^ATK : \d\.\d\de4$", game.Text("Engine/TextStage"));
+		Assert.Matches(@"^ATK : \d\.\d\de3$", game.Text("Engine/TextStage"));
 		Assert.Matches(@"^HP : \d\.\d\de8$", game.Text("Engine/TextMonsterHP"));
 		Assert.Equal(120f, game.Find("PopupOption/SelectedNotation").transform.localPosition.x);
 

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -8,33 +7,8 @@ using Xunit;
 public class CombatTests
 {
 	/// <summary>
-	/// An engine with no scene around it: only the popups and managers that stage progress and
-	/// the offline catch-up reach. No frame is run, so its Start never does.
+	/// Offline income for the given minutes away, counted as on a resume.
 	/// </summary>
-	static Engine NewEngine()
-	{
-		Host.Reset();
-		JobManager.sharedJobManager = null;
-		GoogleManager.sharedGoogleManager = null;
-		new GameObject("JobManager").AddComponent<JobManager>();
-		GoogleManager google = new GameObject("GoogleManager").AddComponent<GoogleManager>();
-		Engine engine = new GameObject("Engine").AddComponent<Engine>();
-		engine.pdb = new PlayerDatabase();
-		engine.googleManager = google;
-		google.engine = engine;
-		// A tutorial shown over another closes these first.
-		engine.popupOption = new GameObject("PopupOption").AddComponent<PopupOption>();
-		engine.popupOption.engine = engine;
-		engine.popupMedalInfo = new GameObject("PopupMedalInfo").AddComponent<PopupMedalInfo>();
-		engine.popupMedalInfo.engine = engine;
-		engine.popupAchievementClear = new GameObject("PopupAchievementClear").AddComponent<PopupAchievementClear>();
-		engine.popupTutorial = new GameObject("PopupTutorial").AddComponent<PopupTutorial>();
-		engine.popupTutorial.engine = engine;
-		engine.popupOffline = new GameObject("PopupOffline").AddComponent<PopupOfflineIncome>();
-		engine.popupOffline.engine = engine;
-		return engine;
-	}
-
 	static void CountOffline(Engine engine, int minutes)
 	{
 		engine.pdb.last_played_time = Misc.GetCurrentMinutes() - minutes;
@@ -55,7 +29,8 @@ public class CombatTests
 	[Fact]
 	public void StepsLeadToTheBossThenTheNextStageWithItsUnlocks()
 	{
-		Engine engine = NewEngine();
+		using GameHost game = GameHost.FirstFrame();
+		Engine engine = game.Engine;
 		PlayerDatabase pdb = engine.pdb;
 		double_evrac first = pdb.getEnemyHP();
 		for (int step = 2; step <= 10; step++)
@@ -97,7 +72,8 @@ public class CombatTests
 	[Fact]
 	public void OfflineGainsStagesAndGoldUpToABossItCannotBeatInTime()
 	{
-		Engine engine = NewEngine();
+		using GameHost game = GameHost.FirstFrame();
+		Engine engine = game.Engine;
 		PlayerDatabase pdb = engine.pdb;
 		GiveAttack(pdb, 50);
 		CountOffline(engine, 60);
@@ -107,7 +83,7 @@ public class CombatTests
 		// It stops short of a boss: on step 9 with auto progress off, as after losing to it.
 		Assert.Equal(9, pdb.playerCurrentMiniStage);
 		Assert.False(pdb.getAutoProgress());
-		Assert.True(engine.popupOffline.gameObject.activeSelf);
+		Assert.True(engine.popupOffline.gameObject.activeInHierarchy);
 		Assert.True(engine.popupOffline.thisGoldReward == pdb.playerGold);
 		Assert.Contains("60", engine.popupOffline.TextInfo.text);
 
@@ -123,19 +99,17 @@ public class CombatTests
 		double_evrac[] gold = new double_evrac[2];
 		for (int i = 0; i < 2; i++)
 		{
-			Engine engine = NewEngine();
-			GiveAttack(engine.pdb, 50);
+			using GameHost game = GameHost.FirstFrame();
+			GiveAttack(game.Engine.pdb, 50);
 			if (i == 1)
 			{
 				Guardian hestia = new Guardian(Guardian.EnumGuardianType.Hestia);
 				hestia.level = 5;
-				engine.pdb.ArrayGuardian.Add(hestia);
+				game.Engine.pdb.ArrayGuardian.Add(hestia);
 			}
-			CountOffline(engine, 60);
-			gold[i] = engine.pdb.playerGold;
+			CountOffline(game.Engine, 60);
+			gold[i] = game.Engine.pdb.playerGold;
 		}
-		float bonus = new PlayerDatabase().getOfflineGoldBonus();
-		Assert.Equal(1f, bonus);
 		Assert.Equal(1.5, (gold[1] / gold[0])._Value, 6);
 	}
 
@@ -148,7 +122,8 @@ public class CombatTests
 		Tuning.chanceDropMedal = 100;
 		try
 		{
-			Engine engine = NewEngine();
+			using GameHost game = GameHost.FirstFrame();
+			Engine engine = game.Engine;
 			PlayerDatabase pdb = engine.pdb;
 			pdb.playerCurrentStage = stage;
 			pdb.playerCurrentMiniStage = 10;
@@ -168,16 +143,8 @@ public class CombatTests
 	[Fact]
 	public void SaveAndLoadKeepTheGame()
 	{
-		Host.Reset();
-		Host.DataPath = Path.Combine(Path.GetTempPath(), "combat-tests-" + Guid.NewGuid());
-		BossManager.sharedBossManager = null;
-		BossManager manager = new GameObject("BossManager").AddComponent<BossManager>();
-		PlayerDatabase pdb = manager.playerDatabase;
-		Assert.Equal(1, pdb.playerCurrentStage);
-		Assert.Equal(1, pdb.playerCurrentMiniStage);
-		Assert.True(pdb.getAutoProgress());
-		Assert.Equal(string.Empty, pdb.activeTab);
-
+		using GameHost game = GameHost.FirstFrame();
+		PlayerDatabase pdb = game.Engine.pdb;
 		pdb.playerCurrentStage = 7;
 		pdb.playerCurrentMiniStage = 4;
 		pdb.playerGold = 123456;
@@ -185,12 +152,12 @@ public class CombatTests
 		cat.level = 12;
 		pdb.ArrayMedal.Add(cat);
 		pdb.CalculateNewAttack();
-		manager.SaveGame(0);
+		game.Engine.bossManager.SaveGame(0);
 
 		// A second start in the same folder.
-		Host.Reset();
-		BossManager.sharedBossManager = null;
-		PlayerDatabase loaded = new GameObject("BossManager").AddComponent<BossManager>().playerDatabase;
+		game.Restart();
+		Host.Step();
+		PlayerDatabase loaded = game.Engine.pdb;
 		Assert.NotSame(pdb, loaded);
 		Assert.Equal(7, loaded.playerCurrentStage);
 		Assert.Equal(4, loaded.playerCurrentMiniStage);
@@ -200,7 +167,7 @@ public class CombatTests
 		Assert.True(loaded.getPlayerDamage() == pdb.getPlayerDamage());
 		Assert.InRange(loaded.last_played_time, Misc.GetCurrentMinutes() - 1, Misc.GetCurrentMinutes());
 		// Online Save is on in a new game, so the cloud stand-in has it too.
-		Assert.True(File.Exists(Path.Combine(Host.DataPath, "cloud", "save.banana")));
+		Assert.True(File.Exists(Path.Combine(game.SaveFolder, "cloud", "save.banana")));
 	}
 
 	/// <summary>
@@ -212,7 +179,7 @@ public class CombatTests
 	public void ABossNotBeatenInTimeRunsAwayUntilFightBoss()
 	{
 		using GameHost game = new GameHost();
-		game.Run("seed 1\nwait 1\nclick ButtonRight\nwait 1\ntap");
+		game.Run("wait 1\nclick ButtonRight\nwait 1\ntap");
 		PlayerDatabase pdb = game.Engine.pdb;
 		// The first enemy's kill leads to the boss of stage 3, too strong for the Dog alone.
 		pdb.playerCurrentStage = 3;

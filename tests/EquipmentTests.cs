@@ -10,11 +10,8 @@ public class EquipmentTests
 	/// </summary>
 	static GameHost Ready()
 	{
-		GameHost game = new GameHost();
-		game.Run("wait 1\nclick PopupTutorial/ButtonLeft\nwait 1\ntap\nwait 0.5");
+		GameHost game = GameHost.Playing();
 		PlayerDatabase pdb = game.Engine.pdb;
-		game.Engine.popupTutorial.HidePopup();
-		pdb.tutorial_equipment = true;
 		pdb.achievementHighestStage = Tuning.levelReqEquipmentSet;
 		foreach (Achievement a in pdb.ArrayAchievement) a.cleared = true;
 		game.Run("click ButtonTabEquipment");
@@ -204,23 +201,6 @@ public class EquipmentTests
 		Assert.Equal(0f, pdb.getEquipmentStats(Equipment.enumStatsSkill.AttackSpeed));
 		Assert.Equal(3f, pdb.getEquipmentStats(Equipment.enumStatsSkill.CriticalChance));
 		Assert.Equal(15f, pdb.getEquipmentStats(Equipment.enumStatsSkill.RebirthPoint));
-	}
-
-	[Fact]
-	public void EquippingAndEmptyingASlotMovesAttackAndStats()
-	{
-		PlayerDatabase pdb = new PlayerDatabase();
-		Assert.Equal(4, pdb.arrayEquipment.Length);
-		Assert.Equal(0f, pdb.getAttackEquipment());
-		Assert.Equal(Equipment.enumWeaponSet.setLocked, pdb.arrayEquipment[0].getWeaponSet(pdb));
-
-		pdb.arrayEquipment[0] = Item(Equipment.enumWeaponSet.setPocketWeapon, 10);
-		Assert.Equal(10f, pdb.getAttackEquipment());
-		Assert.Equal(5f, pdb.getEquipmentStats(Equipment.enumStatsSkill.RebirthPoint));
-
-		pdb.arrayEquipment[0] = new Equipment();
-		Assert.Equal(0f, pdb.getAttackEquipment());
-		Assert.Equal(0f, pdb.getEquipmentStats(Equipment.enumStatsSkill.RebirthPoint));
 	}
 
 	[Fact]

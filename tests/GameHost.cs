@@ -17,6 +17,32 @@ public class GameHost : IDisposable
 	{
 		SaveFolder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Restart();
+		// Seeded, so that a test plays the same whichever ran before it.
+		UnityEngine.Random.InitState(1);
+	}
+
+	/// <summary>
+	/// A new game after its first frame: the engine has its player database, and nothing runs yet.
+	/// </summary>
+	public static GameHost FirstFrame()
+	{
+		GameHost game = new GameHost();
+		Host.Step();
+		return game;
+	}
+
+	/// <summary>
+	/// A new game past its first tutorial (the Cat picked, the run started), with the later tutorials
+	/// marked seen so that none stops play; a test that wants one sets its flag back.
+	/// </summary>
+	public static GameHost Playing()
+	{
+		GameHost game = new GameHost();
+		game.Run("wait 1\nclick PopupTutorial/ButtonLeft\nwait 1\ntap\nwait 0.5");
+		PlayerDatabase pdb = game.Engine.pdb;
+		pdb.tutorial_upgrade = pdb.tutorial_use_skill = pdb.tutorial_loseboss = pdb.tutorial_7medals = true;
+		pdb.tutorial_rebirth = pdb.tutorial_guardian = pdb.tutorial_equipment = pdb.tutorial_job = pdb.tutorial_refine_stone = true;
+		return game;
 	}
 
 	/// <summary>

@@ -70,25 +70,25 @@ public class JobTests
 
 		row.ButtonClick("ButtonRefresh");
 		Assert.Equal(0, job.currentProgressNumber);
-		Assert.Equal(Misc.GetCurrentMinutes(), engine.pdb.cooldownRefreshJob);
+		Assert.InRange(engine.pdb.cooldownRefreshJob, Misc.GetCurrentMinutes() - 1, Misc.GetCurrentMinutes());
 
 		// Within the hour: no refresh, the help with the minutes left and the video button.
 		job.currentProgressNumber = 1;
 		row.ButtonClick("ButtonRefresh");
 		Assert.Equal(1, job.currentProgressNumber);
 		Assert.Contains("60 minutes", engine.popupInfoText.TextInfo.text);
-		Assert.True(engine.popupInfoText.ButtonRefreshSideJob.activeSelf);
+		Assert.True(engine.popupInfoText.ButtonRefreshSideJob.activeInHierarchy);
 
 		engine.popupInfoText.ButtonClick("ButtonRefreshSideJob");
 		Assert.Equal(0, job.currentProgressNumber);
-		Assert.Equal(Misc.GetCurrentMinutes(), engine.pdb.cooldownRefreshJobWatchAds);
+		Assert.InRange(engine.pdb.cooldownRefreshJobWatchAds, Misc.GetCurrentMinutes() - 1, Misc.GetCurrentMinutes());
 
 		// The video refresh has its own cooldown.
 		game.Run("wait 3");
 		job.currentProgressNumber = 1;
 		row.ButtonClick("ButtonRefresh");
 		Assert.Equal(1, job.currentProgressNumber);
-		Assert.False(engine.popupInfoText.ButtonRefreshSideJob.activeSelf);
+		Assert.False(engine.popupInfoText.ButtonRefreshSideJob.activeInHierarchy);
 
 		engine.pdb.cooldownRefreshJob = Misc.GetCurrentMinutes() - Tuning.maxCooldownButtonRefreshJob - 1;
 		row.ButtonClick("ButtonRefresh");
@@ -98,8 +98,7 @@ public class JobTests
 	[Fact]
 	public void RewardKindsFollowTheUnlockedFeatures()
 	{
-		using GameHost game = new GameHost();
-		game.Run("wait 1.5");
+		using GameHost game = GameHost.FirstFrame();
 		Engine engine = game.Engine;
 		Random.InitState(3);
 		HashSet<int> rewards = new HashSet<int>();

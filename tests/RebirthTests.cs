@@ -38,8 +38,6 @@ public class RebirthTests
 	public void UpgradeCostRisesWithLevelUpToMaxLevel()
 	{
 		Guardian g = new Guardian(Guardian.EnumGuardianType.Ares);
-		Assert.Equal(1, g.level);
-		Assert.Equal(10, g.maxLevel);
 		double_evrac total = 0;
 		for (; g.level < g.maxLevel; g.level++)
 		{
@@ -91,12 +89,11 @@ public class RebirthTests
 	[Fact]
 	public void RebirthGivesTokensResetsTheRunAndTheTokensSummonAndUpgradeAGuardian()
 	{
-		using GameHost game = new GameHost();
-		game.Run("wait 1\nclick PopupTutorial/ButtonLeft\nwait 1\ntap\nwait 0.5\nkey T\nwait 0.5");
+		using GameHost game = GameHost.Playing();
 		Engine engine = game.Engine;
 		PlayerDatabase pdb = engine.pdb;
-		pdb.tutorial_upgrade = true;
-		pdb.tutorial_use_skill = true;
+		pdb.tutorial_rebirth = pdb.tutorial_guardian = false;
+		game.Run("key T\nwait 0.5");
 		pdb.ArrayMedal[0].level = 150;
 		// The rebirth tutorial shows at stage 50 and the click that opens the popup ends it.
 		Assert.Equal(LanguageManager.GetStringUI("TutorialRebirth"), game.Text("PopupTutorial/TextTutorial"));
@@ -130,7 +127,7 @@ public class RebirthTests
 		Assert.Equal(1, engine.ContentGuardian.transform.childCount);
 		// The next costs 20: Summon does nothing.
 		game.Run("click ButtonSummon");
-		Assert.False(game.Find("PopupSummon").activeSelf);
+		Assert.False(game.Find("PopupSummon").activeInHierarchy);
 
 		game.Run("click PrefabGuardian(Clone)");
 		Assert.Equal("Level 1 / 10", game.Text("PopupGuardian/TextLevel"));

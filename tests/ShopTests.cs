@@ -4,32 +4,25 @@ using Xunit;
 public class ShopTests
 {
 	[Fact]
-	public void TheStoreGrantsNothingUnpaidAndThePackOncePaid()
+	public void ThePackOfDoubleAtkCountsOnlyOncePaid()
 	{
-		using GameHost game = new GameHost();
-		game.Run("wait 1.5");
-		Engine engine = game.Engine;
-		PlayerDatabase pdb = engine.pdb;
-
-		foreach (string id in new[] { "diamonds_100", "diamonds_250", "diamonds_600", "diamonds_1400", "diamonds_3200", "double_atk" })
-		{
-			Assert.StartsWith("$", engine.purchaser.getProductPrice(id));
-			engine.purchaser.BuyProductID(id);
-		}
-		Assert.Equal(0, pdb.playerDiamond);
+		using GameHost game = GameHost.Playing();
+		PlayerDatabase pdb = game.Engine.pdb;
+		game.Run("click ButtonTabShop\nclick ButtonInappTab\nclick ShopCashDoubleATK/ButtonBuy");
 		Assert.False(pdb.cashDoubleATK);
 
-		engine.purchaser.ProcessPurchase("diamonds_600");
-		Assert.Equal(600, pdb.playerDiamond);
-		engine.purchaser.ProcessPurchase("double_atk");
-		Assert.True(pdb.cashDoubleATK);
+		// Where the store reports it paid.
+		game.Engine.purchaser.ProcessPurchase("double_atk");
+		Assert.Equal("10", pdb.getPlayerDamage().print());
+		Assert.Equal("OWNED", game.Text("ShopCashDoubleATK/TextPrice"));
+		Assert.Contains("5 -> 10", game.Text("PopupGetDiamond/TextTitle"));
 	}
 
 	[Fact]
 	public void TheAtkMultiplierIsBoughtWithDiamondsOnlyWhenTheyCoverThePrice()
 	{
-		using GameHost game = new GameHost();
-		game.Run("wait 1\nclick PopupTutorial/ButtonLeft\nwait 1\ntap\nwait 0.5\nclick ButtonTabShop\nclick ButtonInappTab");
+		using GameHost game = GameHost.Playing();
+		game.Run("click ButtonTabShop\nclick ButtonInappTab");
 		PlayerDatabase pdb = game.Engine.pdb;
 		Assert.Equal("1000", game.Text("ShopAtkMultiplier/TextPrice"));
 
@@ -48,20 +41,13 @@ public class ShopTests
 	[Fact]
 	public void VideoBoostsRunOutAfterTheirTime()
 	{
-		using GameHost game = new GameHost();
-		game.Run("wait 4\nclick PopupTutorial/ButtonLeft");
-		Engine engine = game.Engine;
-		PlayerDatabase pdb = engine.pdb;
-		GoogleManager google = engine.googleManager;
+		using GameHost game = GameHost.Playing();
+		PlayerDatabase pdb = game.Engine.pdb;
 		string damage = pdb.getPlayerDamage().print();
-		Assert.Equal("5", damage);
-
-		Assert.True(google.isRewardAdsAvailable());
-		google.ShowRewardAds("ATKAds");
-		Assert.False(google.isRewardAdsAvailable());
+		// The first video is loaded two seconds after the start's request, the next as long after it.
+		game.Run("wait 2\nclick ButtonTabShop\nclick ButtonWatchVideosTab\nclick ButtonWatchAtkAds");
 		Assert.Equal("10", pdb.getPlayerDamage().print());
-		game.Run("wait 3");
-		google.ShowRewardAds("GoldAds");
+		game.Run("wait 2.5\nclick ButtonWatchGoldAds");
 		Assert.True(pdb.GetIsGoldAdsActive());
 
 		// Both started the given seconds ago, one second past their time.

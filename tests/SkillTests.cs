@@ -13,17 +13,13 @@ public class SkillTests : IDisposable
 	}
 
 	/// <summary>
-	/// The scene past the first tutorial, with these medals in the rows and the later tutorials
-	/// marked seen, so no popup stops play or clicks; the skill buttons shown as the use-skill
+	/// The game in play with these medals in the rows; the skill buttons shown as the use-skill
 	/// tutorial shows them.
 	/// </summary>
 	static GameHost Started(params Medal[] medals)
 	{
-		GameHost game = new GameHost();
-		game.Run("wait 1\nclick ButtonLeft\nwait 1\ntap\nwait 0.2");
+		GameHost game = GameHost.Playing();
 		PlayerDatabase pdb = game.Engine.pdb;
-		pdb.tutorial_use_skill = true;
-		pdb.tutorial_upgrade = true;
 		pdb.ArrayMedal.Clear();
 		pdb.ArrayMedal.AddRange(medals);
 		pdb.CalculateNewAttack();
@@ -85,7 +81,7 @@ public class SkillTests : IDisposable
 			Assert.Equal("Tap the skill button to use your medal's active skill!", game.Text("PopupTutorial/TextTutorial"));
 			game.Run("click ButtonSkill0");
 			Assert.True(pdb.tutorial_use_skill);
-			Assert.False(game.Find("PopupTutorial").activeSelf);
+			Assert.False(game.Find("PopupTutorial").activeInHierarchy);
 			Assert.Equal(5f, engine.skillHeavyHit);
 
 			// Not enough gold: nothing. With enough, the upgrade tutorial shows, and the upgrade

@@ -77,28 +77,27 @@ public class UiTests
 	[Fact]
 	public void LockedTabShowsTheNoticeAndKeepsThePage()
 	{
-		using GameHost game = new GameHost();
-		game.Run("wait 1\nclick PopupTutorial/ButtonLeft\nwait 1\ntap\nwait 0.5");
+		using GameHost game = GameHost.Playing();
 
 		// Side jobs open at stage 15: the notice shows and the medal page stays.
 		game.Run("click ButtonTabJob\nwait 0.2");
-		Assert.True(game.Find("PopupFeatureLocked").activeSelf);
+		Assert.True(game.Find("PopupFeatureLocked").activeInHierarchy);
 		Assert.EndsWith("15", game.Text("PopupFeatureLocked/TextInfo"));
-		Assert.True(game.Find("TabMedal").activeSelf);
-		Assert.False(game.Find("TabJob").activeSelf);
+		Assert.True(game.Find("TabMedal").activeInHierarchy);
+		Assert.False(game.Find("TabJob").activeInHierarchy);
 		Assert.Equal("UI/tab_medal_selected", Sprite(game, "ButtonTabMedal"));
 		Assert.Equal("UI/tab_job", Sprite(game, "ButtonTabJob"));
 
 		// A tap in the first half second leaves it; a later one closes it.
 		game.Run("tap\nwait 0.2");
-		Assert.True(game.Find("PopupFeatureLocked").activeSelf);
+		Assert.True(game.Find("PopupFeatureLocked").activeInHierarchy);
 		game.Run("wait 0.2\ntap\nwait 0.1");
-		Assert.False(game.Find("PopupFeatureLocked").activeSelf);
+		Assert.False(game.Find("PopupFeatureLocked").activeInHierarchy);
 
 		// An open tab shows its page and lights its button.
 		game.Run("click ButtonTabShop");
-		Assert.True(game.Find("TabShop").activeSelf);
-		Assert.False(game.Find("TabMedal").activeSelf);
+		Assert.True(game.Find("TabShop").activeInHierarchy);
+		Assert.False(game.Find("TabMedal").activeInHierarchy);
 		Assert.Equal("UI/tab_shop_selected", Sprite(game, "ButtonTabShop"));
 		Assert.Equal("UI/tab_medal", Sprite(game, "ButtonTabMedal"));
 	}

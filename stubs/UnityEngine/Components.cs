@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: the rendering and audio components the game sets. Nothing is drawn or
-// heard; they keep what is set on them. A particle system only records whether it is playing. A sprite has
-// no pixels and a fixed size of 1 x 1 world units.
+// heard; they keep what is set on them. A sprite has no pixels and a fixed size of 1 x 1 world units.
 namespace UnityEngine
 {
     public struct Bounds
@@ -30,20 +29,15 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-
         public void Play()
         {
-            isPlaying = true;
         }
 
         public void Stop()
         {
-            isPlaying = false;
         }
     }
 
-    // Plays nothing; what was played is recorded in Host.Played (clip names).
     public class AudioSource : Behaviour
     {
         public AudioClip clip { get; set; }
@@ -53,12 +47,10 @@ namespace UnityEngine
 
         public void Play()
         {
-            Host.Played.Add(clip == null ? null : clip.name);
         }
 
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
-            Host.Played.Add(clip == null ? null : clip.name);
         }
     }
 
@@ -72,7 +64,7 @@ namespace UnityEngine
 
     public enum TextAnchor
     {
-        UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight
+        UpperLeft = 0, UpperCenter = 1, MiddleCenter = 4
     }
 
     public static class RectTransformUtility

@@ -67,29 +67,15 @@ namespace UnityEngine
             return base.GetHashCode();
         }
 
-        public override string ToString()
-        {
-            return name + " (" + GetType().FullName + ")";
-        }
-
         internal Object CloneValue()
         {
             return (Object)MemberwiseClone();
         }
 
-        public static T Instantiate<T>(T original) where T : Object
+        // The game only clones whole objects (prefabs), not single components.
+        public static GameObject Instantiate(GameObject original)
         {
-            return (T)Instantiate((Object)original);
-        }
-
-        public static Object Instantiate(Object original)
-        {
-            if (original is Component c)
-            {
-                GameObject clone = World.Clone(c.gameObject);
-                return clone.components[c.gameObject.components.IndexOf(c)];
-            }
-            return World.Clone((GameObject)original);
+            return World.Clone(original);
         }
 
         // As in Unity, the object goes at the end of the current frame.
@@ -147,7 +133,7 @@ namespace UnityEngine
             get { return this; }
         }
 
-        public bool activeSelf
+        internal bool activeSelf
         {
             get { return activeSelfValue; }
         }
@@ -185,7 +171,7 @@ namespace UnityEngine
             return (T)(object)GetComponent(typeof(T));
         }
 
-        public Component GetComponent(Type type)
+        internal Component GetComponent(Type type)
         {
             foreach (Component c in components)
             {

@@ -15,15 +15,12 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 
-        public static float FrameTime = 1f / 60f;
+        const float FrameTime = 1f / 60f;
 
         // Set by Application.Quit; Step runs no more frames once it is set.
         public static bool QuitRequested { get; internal set; }
 
         internal static bool InFrame { get; private set; }
-
-        // The names of the audio clips played, in order (AudioSource.Play and PlayOneShot).
-        public static readonly List<string> Played = new List<string>();
 
         // Application.persistentDataPath; the folder is made when set.
         public static string DataPath
@@ -242,7 +239,7 @@ namespace UnityEngine
             return false;
         }
 
-        public static string PathOf(GameObject go)
+        static string PathOf(GameObject go)
         {
             string path = go.name;
             for (Transform t = go.transform.parent; t != null; t = t.parent)
@@ -290,7 +287,6 @@ namespace UnityEngine
             World.invokes.Clear();
             World.destroyQueue.Clear();
             World.timedDestroys.Clear();
-            Played.Clear();
             World.pendingScene = null;
             Resources.Forget();
             PlayerPrefs.Forget();

@@ -2,8 +2,8 @@
 // How it differs from Unity:
 // - Time and Input are whatever the Host sets: a fixed frame time, and keys and the mouse button held for
 //   one frame when the Host presses them.
-// - Debug.Log and LogWarning write to standard error only when the environment variable UNITY_LOG=1, so the
-//   screen output stays clean; LogError always does.
+// - Debug.Log writes to standard error only when the environment variable UNITY_LOG=1, so the screen
+//   output stays clean.
 // - PlayerPrefs are kept in a text file, PlayerPrefs.txt, in Application.persistentDataPath (a folder the
 //   Host chooses).
 // - There are no asset files: Resources.Load<GameObject> gives a blank prefab named after the path's last
@@ -18,14 +18,14 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float time { get; internal set; }
+        internal static float time { get; set; }
     }
 
     public enum KeyCode
     {
         None = 0,
         Escape = 27,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
+        A = 97, D = 100, E, F, O = 111, Q = 113, R, S, T, W = 119, Y = 121
     }
 
     public static class Input
@@ -71,19 +71,6 @@ namespace UnityEngine
                 Console.Error.WriteLine(message);
             }
         }
-
-        public static void LogWarning(object message)
-        {
-            if (Enabled)
-            {
-                Console.Error.WriteLine(message);
-            }
-        }
-
-        public static void LogError(object message)
-        {
-            Console.Error.WriteLine(message);
-        }
     }
 
     public static class Application
@@ -112,12 +99,11 @@ namespace UnityEngine
     public static class SleepTimeout
     {
         public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     public static class Screen
     {
-        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+        public static int sleepTimeout { get; set; } = -2; // Unity's SleepTimeout.SystemSetting
     }
 
     public static class PlayerPrefs
@@ -156,12 +142,7 @@ namespace UnityEngine
 
         public static int GetInt(string key)
         {
-            return GetInt(key, 0);
-        }
-
-        public static int GetInt(string key, int defaultValue)
-        {
-            return Values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : defaultValue;
+            return Values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : 0;
         }
 
         public static void SetInt(string key, int value)
@@ -170,13 +151,7 @@ namespace UnityEngine
             Save();
         }
 
-        public static void DeleteKey(string key)
-        {
-            Values.Remove(key);
-            Save();
-        }
-
-        public static void Save()
+        static void Save()
         {
             List<string> lines = new List<string>();
             foreach (KeyValuePair<string, string> pair in Values)
