@@ -231,8 +231,6 @@ public class PopupOption : ClickableGenericButton {
 	private void RefreshPopup(float _timeMove = 0.15f) {
 
         TextTitle.text = LanguageManager.GetStringUI("Option");
-        TextMusic.text = LanguageManager.GetStringUI("Music");
-        TextSFX.text = LanguageManager.GetStringUI("SFX");
         TextParticle.text = LanguageManager.GetStringUI("Particle");
         TextNumber.text = LanguageManager.GetStringUI("ShowNumber");
         TextOnlineSave.text = LanguageManager.GetStringUI("Online Save");
