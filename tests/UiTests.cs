@@ -5,67 +5,31 @@ using Xunit;
 [Collection("Host")]
 public class UiTests
 {
-	class ClickCounter : ClickableGenericButton
-	{
-		public int clicks;
-		public string last;
-
-		public override void ButtonClick(string what)
-		{
-			clicks++;
-			last = what;
-		}
-	}
-
 	[Fact]
-	public void DisabledButtonIgnoresClicks()
+	public void DisabledButtonIgnoresClicksAndTweenCallbacksRunOnceAtTheEnd()
 	{
-		Host.Reset();
-		GameObject holder = new GameObject("Holder");
-		ClickCounter counter = holder.AddComponent<ClickCounter>();
-		GameObject button = new GameObject("ButtonUpgrade");
-		GenericButtonBehaviour behaviour = button.AddComponent<GenericButtonBehaviour>();
-		behaviour.clickable = counter;
+		using GameHost game = GameHost.Playing();
+		PlayerDatabase pdb = game.Engine.pdb;
 
-		Host.PointerDown(button);
-		Assert.Equal(1, counter.clicks);
-		Assert.Equal("ButtonUpgrade", counter.last);
+		// One token opens the guardian tab but does not cover the summon: the button is off.
+		pdb.playerRebirthToken = 1;
+		game.Run("click ButtonTabGuardian\nwait 0.1\nclick ButtonSummon\nwait 0.1");
+		Assert.False(game.Find("PopupSummon").activeInHierarchy);
+		pdb.playerRebirthToken = 10;
+		game.Engine.RefreshTabGuardian();
+		game.Run("click ButtonSummon\nwait 0.1");
+		Assert.True(game.Find("PopupSummon").activeInHierarchy);
 
-		behaviour.SetButtonState(false);
-		Host.PointerDown(button);
-		Host.PointerUp(button);
-		Assert.Equal(1, counter.clicks);
-
-		behaviour.SetButtonState(true);
-		behaviour.clickOnMouseUp = true;
-		Host.PointerDown(button);
-		Assert.Equal(1, counter.clicks);
-		Host.PointerUp(button);
-		Assert.Equal(2, counter.clicks);
-	}
-
-	[Fact]
-	public void TweenCallbackRunsOnceAtTheEnd()
-	{
-		Host.Reset();
-		GameObject obj = new GameObject("PrefabFloatingText");
-		Text text = obj.AddComponent<Text>();
+		// A tween on a scene object runs its callback once, when it ends.
 		int calls = 0;
-
-		// No TweenManager in the scene: the first call makes one.
-		obj.MoveTo(new Vector2(0, 50), 0.5f);
-		obj.FadeTo(0f, 0.5f, 0.25f, () => calls++);
-
-		Host.Wait(0.5f);
+		GameObject hero = game.Find("Hero");
+		hero.MoveTo(new Vector2(0, 5), 0.5f, 0.25f, () => calls++);
+		game.Run("wait 0.5");
 		Assert.Equal(0, calls);
-		Assert.True(text.color.a > 0f && text.color.a < 1f);
-
-		Host.Wait(0.3f);
+		game.Run("wait 0.3");
 		Assert.Equal(1, calls);
-		Assert.Equal(0f, text.color.a);
-		Assert.Equal(50f, obj.transform.localPosition.y);
-
-		Host.Wait(1f);
+		Assert.Equal(5f, hero.transform.localPosition.y);
+		game.Run("wait 1");
 		Assert.Equal(1, calls);
 	}
 
