@@ -4,14 +4,17 @@ using Xunit;
 public class ShopTests
 {
 	[Fact]
-	public void ThePackOfDoubleAtkCountsOnlyOncePaid()
+	public void PacksCountOnlyOncePaid()
 	{
 		using GameHost game = GameHost.Playing();
 		PlayerDatabase pdb = game.Engine.pdb;
-		game.Run("click ButtonTabShop\nclick ButtonInappTab\nclick ShopCashDoubleATK/ButtonBuy");
+		game.Run("click ButtonTabShop\nclick ButtonDiamondTab\nclick ButtonBuy100Diamonds\nclick ButtonInappTab\nclick ShopCashDoubleATK/ButtonBuy");
+		Assert.Equal(0, pdb.playerDiamond);
 		Assert.False(pdb.cashDoubleATK);
 
-		// Where the store reports it paid.
+		// Where the store reports them paid.
+		game.Engine.purchaser.ProcessPurchase("diamonds_100");
+		Assert.Equal(100, pdb.playerDiamond);
 		game.Engine.purchaser.ProcessPurchase("double_atk");
 		Assert.Equal("10", pdb.getPlayerDamage().print());
 		Assert.Equal("OWNED", game.Text("ShopCashDoubleATK/TextPrice"));
