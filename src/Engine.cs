@@ -1256,6 +1256,10 @@ public partial class Engine : MonoBehaviour
         else
         {
             attackCooldown = pdb.getPlayerAttackSpeed(this);
+            if (skillRapidAttackCount > 0)
+            {
+                skillRapidAttackCount--;
+            }
             attackCooldown = attackCooldown / GameSpeed;
             Hero.ChangeAnimation(HeroPrefab.animationEnum.Attack);
 

@@ -206,16 +206,11 @@ public class PlayerDatabase
 	}
 
 	/// <summary>
-	/// Seconds per attack. Each call is one attack, so it uses up one Rapid Attack.
+	/// Seconds per attack.
 	/// </summary>
 	public float getPlayerAttackSpeed(Engine engine)
 	{
-		float temp = Tuning.attackSpeed / getPercentageAttackSpeed(engine);
-		if(engine.skillRapidAttackCount > 0)
-		{
-			engine.skillRapidAttackCount--;
-		}
-		return temp;
+		return Tuning.attackSpeed / getPercentageAttackSpeed(engine);
 	}
 
 	/// <summary>

@@ -244,15 +244,26 @@ public class SkillTests : IDisposable
 			Engine engine = game.Engine;
 			PlayerDatabase pdb = engine.pdb;
 			Fight(game);
+			while (engine.parallaxSpeed > 0)
+			{
+				Host.Step();
+			}
 			float normal = pdb.getPlayerAttackSpeed(engine);
 
-			// Rapid Attack: +100% for 20 attacks.
+			// Rapid Attack: +100% for 20 of the hero's attacks; showing Maid Stats spends none.
 			engine.ActivateSkill(0);
+			for (int i = 0; i < 3; i++)
+			{
+				game.Run("click ButtonStats\nclick PopupMaidStats/ButtonClose");
+			}
+			Assert.Contains("Attack Speed : 200%", game.Text("PopupMaidStats/TextStats"));
 			for (int i = 0; i < Tuning.skillRapidAttackCount; i++)
 			{
-				Assert.Equal(normal / 2, pdb.getPlayerAttackSpeed(engine), 4);
+				engine.CallHeroAttack();
+				Assert.Equal(normal / 2, engine.attackCooldown, 4);
 			}
-			Assert.Equal(normal, pdb.getPlayerAttackSpeed(engine), 4);
+			engine.CallHeroAttack();
+			Assert.Equal(normal, engine.attackCooldown, 4);
 
 			// Gallop: +50% for 15 seconds.
 			engine.ActivateSkill(1);
