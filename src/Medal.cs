@@ -64,14 +64,14 @@ public class Medal
 		tempAttack *= name2;
 
 		// getLevelDisplay is the tier plus one, so every 50 displayed tiers doubles again: 50 to
-		// 99 gives x2, 100 to 149 gives x4.
+		// 99 gives x2, 100 to 149 gives x4, 150 to 199 gives x8.
 		int temp = getLevelDisplay(whatlevel);
 		
 		int modfif = temp/50;
 		if(modfif>0)
 		{
-			float plus = 2.0f*modfif;
-			tempAttack*=plus;
+			double_evrac plus = 2.0f;
+			tempAttack*=(plus^modfif);
 		}
 		// Each set reads one guardian type; a guardian count of 25 adds 25%. Livestock and
 		// Mythical get no guardian bonus here.

@@ -81,8 +81,7 @@ public class NumberManager : MonoBehaviour
         float randomsidex = Random.Range(40, 90);
         float randomsidey = Random.Range(15, 50);
 
-        // Critical keeps whatever color the reused text had last, because only the other modifiers
-        // set a color.
+        // Each modifier sets the color, since the text may be reused from another modifier.
         if (mod == damageNumberModifier.None)
         {
             obj.GetComponent<Text>().color = Color.white;
@@ -93,6 +92,7 @@ public class NumberManager : MonoBehaviour
         }
         else if (mod == damageNumberModifier.Critical)
         {
+            obj.GetComponent<Text>().color = Color.white;
             fMaxScale = 1.5f;
             txt = txt + "!!";
         }

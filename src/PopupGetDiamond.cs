@@ -53,6 +53,7 @@ public class PopupGetDiamond : ClickableGenericButton {
 
 	public void HidePopup() {
 		gameObject.SetActive(false);
+		engine.googleManager.HideBannerAds();
 	}
 	
 	public override void ButtonClick(string what) {

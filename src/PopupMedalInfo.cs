@@ -233,13 +233,12 @@ public class PopupMedalInfo : ClickableGenericButton {
 
 		string statStackBonus = string.Empty;
 		// The level bonus is doubled for each full 50 levels. For example, level 120 gives 120/50
-		// = 2, doubled to x4, and level 49 gives x1.
+		// = 2 doublings, x4, level 150 gives x8, and level 49 gives x1.
 		int levelOutput = ActiveMedal.getLevelDisplay();
 		// Integer division drops the remainder, so the bonus only steps up at each multiple of 50.
 		int howMuchTimesBonus = levelOutput / 50;
 		if(howMuchTimesBonus > 0) {
-			howMuchTimesBonus *= 2;
-			statStackBonus += LanguageManager.GetStringUI("ATK") + " x" + howMuchTimesBonus.ToString("N0");
+			statStackBonus += LanguageManager.GetStringUI("ATK") + " x" + System.Math.Pow(2, howMuchTimesBonus).ToString("N0");
 		}
 		else {
 			statStackBonus += LanguageManager.GetStringUI("ATK") + " x1";

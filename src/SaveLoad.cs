@@ -7,9 +7,10 @@ public static class SaveLoad  {
 	{
 		BinaryFormatter bf = new BinaryFormatter();
 		
-		FileStream file = File.Create(Application.persistentDataPath + "/ " + fileName + ".banana");
-		bf.Serialize(file, what);
-		file.Close();
+		using(FileStream file = File.Create(Application.persistentDataPath + "/ " + fileName + ".banana"))
+		{
+			bf.Serialize(file, what);
+		}
 		Debug.Log("Saved Game: " + Application.persistentDataPath + "/ " + fileName + ".banana");
 	}
 	public static object LoadGame(string fileName)
@@ -17,9 +18,11 @@ public static class SaveLoad  {
 		if(File.Exists(Application.persistentDataPath + "/ " + fileName + ".banana"))
 		{
 			BinaryFormatter bf = new BinaryFormatter();
-			FileStream file = File.Open(Application.persistentDataPath + "/ " + fileName + ".banana", FileMode.Open);
-			object returnValue = (object)bf.Deserialize(file);
-			file.Close();
+			object returnValue;
+			using(FileStream file = File.Open(Application.persistentDataPath + "/ " + fileName + ".banana", FileMode.Open))
+			{
+				returnValue = (object)bf.Deserialize(file);
+			}
 			Debug.Log("Loaded Game: " + fileName);
 			return returnValue;
 		}

@@ -98,6 +98,13 @@ public class SkillTests : IDisposable
 			Assert.Equal(1, dog.level);
 			Assert.True(pdb.playerGold == 15);
 			Assert.Equal("ATK : 10", game.Text("Medal0/TextAttack"));
+
+			// Each tier multiplies by 1.4, and every 50 displayed tiers doubles again: display 150
+			// gives x8 where 149 gives x4, in attack and in the medal's status.
+			Assert.Equal(1491.0 / 1490 * 1.4 * 2, Ratio(dog.getAttackAtLevel(pdb, 1490), dog.getAttackAtLevel(pdb, 1489)), 3);
+			dog.level = 1490;
+			game.Run("click Medal0/MedalIcon\nclick PopupMedalInfo/ToggleStatus");
+			Assert.StartsWith("ATK x8\n", game.Text("PopupMedalInfo/TextStackBonus"));
 		}
 	}
 
