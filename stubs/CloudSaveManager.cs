@@ -30,9 +30,10 @@ public class CloudSaveManager
 	{
 		Directory.CreateDirectory(getCloudFolder());
 		BinaryFormatter bf = new BinaryFormatter();
-		FileStream file = File.Create(getCloudFolder() + "/save.banana");
-		bf.Serialize(file, pdb);
-		file.Close();
+		using (FileStream file = File.Create(getCloudFolder() + "/save.banana"))
+		{
+			bf.Serialize(file, pdb);
+		}
 		Debug.Log("Saved to cloud: " + getCloudFolder());
 	}
 }
