@@ -495,7 +495,7 @@ public partial class Engine : MonoBehaviour
 
         // Shows the tutorial on every gain at 10 gold or more until the tutorial flag is set
         // elsewhere.
-        if (!pdb.tutorial_upgrade && pdb.playerGold >= 10)
+        if (!pdb.tutorial_upgrade && pdb.playerGold >= Tuning.commonDefaultCost)
         {
             popupTutorial.ShowPopup("upgrade_medal");
         }
@@ -855,8 +855,8 @@ public partial class Engine : MonoBehaviour
             BinaryFormatter b = new BinaryFormatter();
             m.Write(tempbytes, 0, tempbytes.Length);
             m.Position = 0;
-            PlayerDatabase test3 = b.Deserialize(m) as PlayerDatabase;
-            bossManager.playerDatabase = test3;
+            PlayerDatabase loadedDatabase = b.Deserialize(m) as PlayerDatabase;
+            bossManager.playerDatabase = loadedDatabase;
             SceneManager.LoadScene("Scenes/SceneGame");
             
         }
@@ -871,9 +871,9 @@ public partial class Engine : MonoBehaviour
         }
         if (Input.GetKeyUp(KeyCode.T))
         {
-            double_evrac aj = Tuning.getFormulaGoldFromHP(pdb.getEnemyHP());
-            aj *= 100;
-            AddGold(aj);
+            double_evrac gold = Tuning.getFormulaGoldFromHP(pdb.getEnemyHP());
+            gold *= 100;
+            AddGold(gold);
             if (pdb.playerCurrentStage < 100)
             {
                 pdb.playerCurrentStage = 100;
@@ -1150,7 +1150,7 @@ public partial class Engine : MonoBehaviour
                     pdb.playerMedalLoot++;
                     // Briefly enables the medal button so the layout places it. The particle then
                     // flies to its real position, and the button is hidden again if it was hidden.
-                    bool isActive = ButtonGetMedal.activeInHierarchy ? true : false;
+                    bool isActive = ButtonGetMedal.activeInHierarchy;
                     ButtonGetMedal.SetActive(true);
                     LayoutRebuilder.ForceRebuildLayoutImmediate(HolderButtonLeftTop);
                     if (!isActive)
@@ -1378,23 +1378,23 @@ public partial class Engine : MonoBehaviour
         }
         TextMonsterHP.text = LanguageManager.GetStringUI("HP :") + " " + selectedEnemyPrefab.thisMonster.HP.print();
 
-        float rand = (float) percentage._Value;
-        if (rand <= 0)
+        float hpRatio = (float) percentage._Value;
+        if (hpRatio <= 0)
         {
-            rand = 0;
+            hpRatio = 0;
         }
-        BarHP.transform.localScale = new Vector3(rand, 1, 1);
+        BarHP.transform.localScale = new Vector3(hpRatio, 1, 1);
 
 
         // At nearly full HP the white trail snaps at once. Otherwise it trails behind the red bar
         // after a short delay.
-        if (rand >= 0.98f)
+        if (hpRatio >= 0.98f)
         {
-            BarHPWhite.ScaleTo(new Vector2(rand, 1), 0.01f);
+            BarHPWhite.ScaleTo(new Vector2(hpRatio, 1), 0.01f);
         }
         else
         {
-            BarHPWhite.ScaleTo(new Vector2(rand, 1), 0.1f, 0.3f);
+            BarHPWhite.ScaleTo(new Vector2(hpRatio, 1), 0.1f, 0.3f);
         }
     }
 
@@ -1594,9 +1594,9 @@ public partial class Engine : MonoBehaviour
         if (pdb.craftingTimeStart > 0)
         {
             
-            // Both values are in seconds, despite the local name.
-            float currentMinute = Misc.GetCurrentSeconds() - pdb.craftingTimeStart;
-            float percentage = currentMinute / pdb.craftingTimeMaximumSeconds;
+            // Both values are in seconds.
+            float elapsedSeconds = Misc.GetCurrentSeconds() - pdb.craftingTimeStart;
+            float percentage = elapsedSeconds / pdb.craftingTimeMaximumSeconds;
             if (percentage >= 1)
             {
                 ProgressGreen.SetActive(true);
@@ -1605,7 +1605,7 @@ public partial class Engine : MonoBehaviour
                 TextTimerCraft.text = LanguageManager.GetStringUI("CraftingFinished");
             }
             else {
-                float craftingTimer = pdb.craftingTimeMaximumSeconds - currentMinute;
+                float craftingTimer = pdb.craftingTimeMaximumSeconds - elapsedSeconds;
                 float hour = Mathf.Floor(craftingTimer / 3600);
                 string hourS = hour < 10 ? "0" + hour : hour.ToString();
                 float min = Mathf.Floor((craftingTimer - (hour * 3600)) / 60);
@@ -1749,8 +1749,8 @@ public partial class Engine : MonoBehaviour
 			ClockText.text = bossCountdown.ToString("0");
 			// The white bar shows the fraction of boss time left. For example, 15 s of 30 gives a
 			// scale of 0.5.
-			float rand = bossCountdown / bossMaxCountdown;
-			BossBarWhite.transform.localScale = new Vector3(rand, 1.0f, 1.0f);
+			float timeLeftRatio = bossCountdown / bossMaxCountdown;
+			BossBarWhite.transform.localScale = new Vector3(timeLeftRatio, 1.0f, 1.0f);
             // ButtonToggle to Run
             ButtonRunBoss.transform.localScale = new Vector3(1, 1, 1);
             string FightBoss = LanguageManager.GetStringUI("Fight Boss");
@@ -1913,8 +1913,8 @@ public partial class Engine : MonoBehaviour
     bool refreshVideoCooldown(int _cooldown,int _maxcooldown, Text _text, GameObject _buttonWatch, Image _buttonWatchCooldown)
     {
         int cs = Misc.GetCurrentSeconds();
-        int cd = cs - _cooldown;
-        if (cd > _maxcooldown || _cooldown == 0)
+        int elapsed = cs - _cooldown;
+        if (elapsed > _maxcooldown || _cooldown == 0)
         {
             // ALL GOOD
             _buttonWatchCooldown.gameObject.SetActive(false);
@@ -1923,16 +1923,16 @@ public partial class Engine : MonoBehaviour
             return true;
         }
 
-        float amount = 1 - (float)cd / (float)_maxcooldown;
+        float amount = 1 - (float)elapsed / (float)_maxcooldown;
         _buttonWatchCooldown.gameObject.SetActive(true);
         _buttonWatchCooldown.fillAmount = amount;
         _buttonWatch.GetComponent<GenericButtonBehaviour>().SetButtonState(false);
-        int f = _maxcooldown - cd;
+        int secondsLeft = _maxcooldown - elapsed;
         // Over an hour left shows whole hours with ">" in front. For example, 7300 s shows ">2
         // Hours".
-        if (f > 3600)
+        if (secondsLeft > 3600)
         {
-            int hour = f / 3600;
+            int hour = secondsLeft / 3600;
             string t = ">" + hour + " ";
             if (hour == 1)
             {
@@ -1946,12 +1946,11 @@ public partial class Engine : MonoBehaviour
         }
         else
         {
-            int min = f / 60;
-            int sec = f % 60;
+            int min = secondsLeft / 60;
+            int sec = secondsLeft % 60;
             string minS = (min < 10) ? "0" + min : min.ToString();
             string secS = (sec < 10) ? "0" + sec : sec.ToString();
-            string a = minS + ":" + secS;
-            _text.text = a;
+            _text.text = minS + ":" + secS;
 
         }
         return false;
@@ -2286,8 +2285,8 @@ public partial class Engine : MonoBehaviour
             }
             else if (what == "ButtonInstantCraft")
             {
-                float currentMinute = Misc.GetCurrentSeconds() - pdb.craftingTimeStart;
-                float craftingTimer = pdb.craftingTimeMaximumSeconds - currentMinute;
+                float elapsedSeconds = Misc.GetCurrentSeconds() - pdb.craftingTimeStart;
+                float craftingTimer = pdb.craftingTimeMaximumSeconds - elapsedSeconds;
                 float hour = Mathf.Floor(craftingTimer / 3600);
                 float min = Mathf.Floor((craftingTimer - (hour * 3600)) / 60);
                 int diamondInt = (int)((hour * 60 + min) * Tuning.craftingDiamondCostPerMinute);
@@ -2615,8 +2614,8 @@ public partial class Engine : MonoBehaviour
         {
             int beda = numb - pdb.last_played_time;
             int before_level = pdb.playerCurrentStage;
-            int alert_boss = 0;
-            int fastUpdate = 0;
+            int medalCollected = 0;
+            int enemiesBeaten = 0;
             Debug.Log("beda menit = " + beda);
 
             if (beda > 0)
@@ -2636,8 +2635,8 @@ public partial class Engine : MonoBehaviour
                 float atkRate = pdb.getPlayerAttackSpeed(this);
                 // Damage per second is damage divided by seconds per attack. For example, 100
                 // damage at one attack every 0.5 s gives 200 per second, then 12000 per minute.
-                double_evrac attackSpeed = pdbAttack * (1/atkRate);
-                double_evrac attackPerMinute = attackSpeed * 60;
+                double_evrac attackPerSecond = pdbAttack * (1/atkRate);
+                double_evrac attackPerMinute = attackPerSecond * 60;
                 attackPerMinute *= beda;
 
                 // Crit chance is in tenths of a percent (out of 1000) and crit damage is a
@@ -2655,7 +2654,7 @@ public partial class Engine : MonoBehaviour
                 double_evrac goldOffline = 0;
                 // Local copy: the simulation may switch it off at a boss it cannot beat in time,
                 // without touching the saved flag.
-                bool canAutoProgress = pdb.getAutoProgress() ? true : false;
+                bool canAutoProgress = pdb.getAutoProgress();
 
                 // Spends the pool of offline damage enemy by enemy. Each kill subtracts that
                 // enemy's effective HP and gives HP / 15 gold.
@@ -2698,12 +2697,12 @@ public partial class Engine : MonoBehaviour
 
                         goldOffline += enemyHP / 15 * killable;
                         attackPerMinute = 0;
-                        fastUpdate += killable.ToInt();
+                        enemiesBeaten += killable.ToInt();
                     }
                     else
                     {
                         // Its the boss ! i beat him
-                        if (pdb.playerCurrentMiniStage == 10 && attackSpeed * pdb.getBossTimer() < enemyHP)
+                        if (pdb.playerCurrentMiniStage == 10 && attackPerSecond * pdb.getBossTimer() < enemyHP)
                         {
                             canAutoProgress = false;
                             pdb.playerCurrentMiniStage = 9;
@@ -2735,7 +2734,7 @@ public partial class Engine : MonoBehaviour
                                 if (randomMedal <= player_medal_drop)
                                 {
                                     pdb.playerMedalLoot++;
-                                    alert_boss++;
+                                    medalCollected++;
                                 }
                             }
 
@@ -2746,17 +2745,17 @@ public partial class Engine : MonoBehaviour
 
                             goldOffline += enemyHP / 15;
 
-                            fastUpdate++;
+                            enemiesBeaten++;
                         }
                     }
                     maxwhile--;
                 }
 
                 // Save
-                float monsterGoldPlus = pdb.getOfflineGoldBonus();
+                float offlineGoldBonus = pdb.getOfflineGoldBonus();
                 // The offline bonus is a multiplier. For example, 1.5 turns 1000 gold into 1500,
                 // then the gold ad doubles it.
-                goldOffline *= monsterGoldPlus;
+                goldOffline *= offlineGoldBonus;
 
                 if (pdb.GetIsGoldAdsActive())
                 {
@@ -2769,8 +2768,8 @@ public partial class Engine : MonoBehaviour
                 Debug.Log("goldOffline = " + goldOffline.print());
                 // End Save
                 JobManager.sharedJobManager.IncrementJobNumber(Job.enumJobName.BeatBosses, pdb.playerCurrentStage - before_level);
-                JobManager.sharedJobManager.IncrementJobNumber(Job.enumJobName.BeatEnemies, fastUpdate);
-                popupOffline.ShowPopup(beda, goldOffline, pdb.playerCurrentStage - before_level, alert_boss);
+                JobManager.sharedJobManager.IncrementJobNumber(Job.enumJobName.BeatEnemies, enemiesBeaten);
+                popupOffline.ShowPopup(beda, goldOffline, pdb.playerCurrentStage - before_level, medalCollected);
             }
         }
         Debug.Log("after stage = " + pdb.playerCurrentStage +" | "+ pdb.playerCurrentMiniStage);
