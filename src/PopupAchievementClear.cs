@@ -27,8 +27,7 @@ public class PopupAchievementClear : MonoBehaviour {
 		gameObject.SetActive(true);
 
 		TextTitle.text = LanguageManager.GetStringUI("ACHIEVEMENT COMPLETE!!");
-		string huhu = LanguageManager.GetStringUI(what.nama) + "\n" + LanguageManager.GetStringUI(what.nama + " Desc");
-		TextNamaAchievement.text = huhu;
+		TextNamaAchievement.text = LanguageManager.GetStringUI(what.nama) + "\n" + LanguageManager.GetStringUI(what.nama + " Desc");
 		ImageAchievement.GetComponent<Image>().sprite = AssetManager.GetSprite(what.SpriteName);
 
 		gameObject.MoveTo(new Vector2(0,0),wkt,null);

@@ -45,8 +45,8 @@ public class PopupCostumeInventory : ClickableGenericButton {
 
 		TextCostumeOwned.text = LanguageManager.GetStringUI("Costumes Owned") + " : " + pdb.ArrayCostume.Count;
 		// The first costume gives no bonus: 4 costumes give (4 - 1) * 10 = 30%.
-		int huhu = (pdb.ArrayCostume.Count - 1) * 10;
-		TextCostumeATK.text = LanguageManager.GetStringUI("ATK Bonus") + " +" + huhu +"%";
+		int atkBonus = (pdb.ArrayCostume.Count - 1) * 10;
+		TextCostumeATK.text = LanguageManager.GetStringUI("ATK Bonus") + " +" + atkBonus +"%";
 
 		InventoryContent.SetActive(true);
 		// Slots are reused across openings; extra existing slots beyond the costume count are
@@ -57,7 +57,7 @@ public class PopupCostumeInventory : ClickableGenericButton {
 
 			if(i >= InventoryContent.transform.childCount){
 				// PERLU NEW
-				GameObject go = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/PrefabCostumeInventory"));
+				GameObject go = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/PrefabCostumeInventory"));
 				derFab = go.GetComponent<PrefabCostumeInventory>();
 				go.transform.SetParent(InventoryContent.transform);
 				go.transform.localScale = new Vector3(1,1,1);
@@ -75,8 +75,8 @@ public class PopupCostumeInventory : ClickableGenericButton {
 			else{
 				// Reads the list backwards so the last costume added shows first; with 3 costumes,
 				// i = 0 maps to index 2.
-				int huhu2 = (pdb.ArrayCostume.Count - 1) - i;
-				derFab.ctr(engine,pdb.ArrayCostume[huhu2]);
+				int costumeIndex = (pdb.ArrayCostume.Count - 1) - i;
+				derFab.ctr(engine,pdb.ArrayCostume[costumeIndex]);
 			}
 		}
 

@@ -54,10 +54,10 @@ public class PopupCraftingComplete : ClickableGenericButton {
 		
 		// PICTURE
 		ImageItem.sprite = AssetManager.GetSprite(what.SpriteName);
-		string huhu = LanguageManager.GetStringUI("Level") + " " + what.level;
+		string info = LanguageManager.GetStringUI("Level") + " " + what.level;
 		// Shows base stats without pending refine exp.
-		huhu += "\n" + what.getInfoString(false);
-		TextInfo.text = huhu;
+		info += "\n" + what.getInfoString(false);
+		TextInfo.text = info;
 		
 	}
 

@@ -214,9 +214,9 @@ public class PopupEquipmentInfo : ClickableGenericButton {
 		// PICTURE
 		ImageItem.sprite = AssetManager.GetSprite(thisEquipment.SpriteName);
 
-		string TextC = LanguageManager.GetStringUI("Level") + " " + thisEquipment.getLevel(useRefineExp);
-		TextC += "\n" + LanguageManager.GetStringUI("Exp") + ": " + thisEquipment.getExp(useRefineExp).ToString("N0") + "/" + thisEquipment.maxExp;
-		TextLevel.text = TextC;
+		string levelText = LanguageManager.GetStringUI("Level") + " " + thisEquipment.getLevel(useRefineExp);
+		levelText += "\n" + LanguageManager.GetStringUI("Exp") + ": " + thisEquipment.getExp(useRefineExp).ToString("N0") + "/" + thisEquipment.maxExp;
+		TextLevel.text = levelText;
 
 		TextStatus.gameObject.SetActive(true);
 		string stats = thisEquipment.getInfoString(useRefineExp, engine.pdb.skillEnhancedWeaponsNumber);
@@ -290,7 +290,7 @@ public class PopupEquipmentInfo : ClickableGenericButton {
 			
 			if(i >= ContentRefine.transform.childCount){
 				// PERLU NEW
-				GameObject go = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/PrefabInventoryRefine"));
+				GameObject go = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/PrefabInventoryRefine"));
 				derFab = go.GetComponent<PrefabInventoryRefine>();
 				go.transform.SetParent(ContentRefine.transform);
 				go.transform.localScale = new Vector3(1,1,1);

@@ -71,13 +71,13 @@ public class PopupEquipmentInventory : ClickableGenericButton {
 			int maxNumber = Mathf.Max(numberActualToAdd,InventoryContent.transform.childCount);
 
 			bool actuallyAddedRefineMaterial = false;
-			int ahAuActual = -1;
+			int listIndex = -1;
 			for(int i = 0; i < maxNumber;i ++){
 				PrefabEquipmentInventory derFab = null;
 				
 				if(i >= InventoryContent.transform.childCount){
 					// PERLU NEW
-					GameObject go = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/PrefabEquipmentInventory"));
+					GameObject go = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/PrefabEquipmentInventory"));
 					derFab = go.GetComponent<PrefabEquipmentInventory>();
 					go.transform.SetParent(InventoryContent.transform);
 					go.transform.localScale = new Vector3(1,1,1);
@@ -95,23 +95,23 @@ public class PopupEquipmentInventory : ClickableGenericButton {
 					derFab.ctr(engine,null);
 				}
 				else{
-					// ahAuActual is the list index and i the slot index; they differ once later
+					// listIndex is the list index and i the slot index; they differ once later
 					// stones are skipped.
-					ahAuActual += 1;
+					listIndex += 1;
 					// KITA LOOPING AMPE DAPAT
 					bool loop = false;
 					int loopTime = 0;
 					// Skips every stone after the first; loopTime caps the walk at 5000 steps.
 					while(!loop && loopTime < 5000){
 						loopTime ++;
-						if(pdb.arrayInventoryEquipment[ahAuActual].isRefineStone){
+						if(pdb.arrayInventoryEquipment[listIndex].isRefineStone){
 							if(!actuallyAddedRefineMaterial){
 								// BELUM ADA
 								loop = true;
 								actuallyAddedRefineMaterial = true;
 							}
 							else{
-								ahAuActual += 1;
+								listIndex += 1;
 								loop = false;
 							}
 						}
@@ -120,13 +120,13 @@ public class PopupEquipmentInventory : ClickableGenericButton {
 						}
 					}
 
-					if(pdb.arrayInventoryEquipment[ahAuActual].isRefineStone){
+					if(pdb.arrayInventoryEquipment[listIndex].isRefineStone){
 						// ADA
-						derFab.ctr(engine,pdb.arrayInventoryEquipment[ahAuActual],countRefineMaterialActual);
+						derFab.ctr(engine,pdb.arrayInventoryEquipment[listIndex],countRefineMaterialActual);
 					}
 					else{
 						// ADA
-						derFab.ctr(engine,pdb.arrayInventoryEquipment[ahAuActual]);
+						derFab.ctr(engine,pdb.arrayInventoryEquipment[listIndex]);
 					}
 				}
 			}

@@ -29,15 +29,13 @@ public class PopupFeatureLocked : MonoBehaviour {
 	}
 	
 	public void ShowPopup(string keyword){
-		string huhu = LanguageManager.GetStringUI(keyword);
-		TextInfo.text = huhu;
+		TextInfo.text = LanguageManager.GetStringUI(keyword);
 		sharedShowPopup();
 	}
 
 	public void ShowPopup(int _levelUnlocked){
 		// The level is appended right after the text, so the text must end with its own spacing.
-		string huhu = LanguageManager.GetStringUI("LockedInfo") + _levelUnlocked;
-		TextInfo.text = huhu;
+		TextInfo.text = LanguageManager.GetStringUI("LockedInfo") + _levelUnlocked;
 		sharedShowPopup();
 	}
 

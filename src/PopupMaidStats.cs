@@ -41,14 +41,14 @@ public class PopupMaidStats : ClickableGenericButton {
 
 		textStats += "\n"+LanguageManager.GetStringUI("Attack Speed") +" : " + (pdb.getPercentageAttackSpeed(engine)*100f)+"%" ;
 
-		float fps =  pdb.getPlayerAttackSpeed(engine);
+		float attackCooldown =  pdb.getPlayerAttackSpeed(engine);
 		// Attack divided by the attack-speed value; the float goes through double to reach
 		// double_evrac.
-		double_evrac AvgDps = attack / (double_evrac)(double)fps;
+		double_evrac AvgDps = attack / attackCooldown;
 		textStats += "\n"+LanguageManager.GetStringUI("Average DPS") +" : " + (AvgDps).print();
 
 		// Critical chance is stored in tenths of a percent, so 125 shows as 12.5%.
-		float fcc =  ((float)pdb.getPlayerCriticalChance()/10f);
+		float fcc =  (pdb.getPlayerCriticalChance()/10f);
 		textStats += "\n"+LanguageManager.GetStringUI("Critical Chance") +" : " + fcc+"%";
 
 		textStats += "\n"+LanguageManager.GetStringUI("Critical Damage") +" : x" + pdb.getPlayerCriticalDamage().ToString();
@@ -62,7 +62,7 @@ public class PopupMaidStats : ClickableGenericButton {
 		textStats += "\n"+LanguageManager.GetStringUI("Boss Timer") +" : " + pdb.getBossTimer() + " seconds";
 
 		// Fortuna chance is stored in hundredths of a percent, so 250 shows as 2.5%.
-		float fcf =  ((float)pdb.getFortunaChance()/100f);
+		float fcf =  (pdb.getFortunaChance()/100f);
 		textStats += "\n"+LanguageManager.GetStringUI("Chance to get 10x Gold") +" : " + fcf+"%";
 
 		// The offline bonus is a multiplier, so 1.5 shows as +50%.

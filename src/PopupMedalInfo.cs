@@ -133,7 +133,7 @@ public class PopupMedalInfo : ClickableGenericButton {
     }
 
 	/// <summary>
-	/// Opens the popup for whatWhich medal. If another popup already owns engine.TherePopup, this
+	/// Opens the popup for whatMedal. If another popup already owns engine.TherePopup, this
 	/// one remembers that and does not clear the flag or hide the banner on close.
 	/// </summary>
 	public void ShowPopup(Medal whatMedal) {
@@ -251,7 +251,7 @@ public class PopupMedalInfo : ClickableGenericButton {
 		else {
 			// Each stack beyond the first adds Tuning.multiplierDamageStack. With a stack of 3 and
 			// a multiplier of 0.5, that is 2*0.5+1 = x2.
-			float atkMultiplier = ((ActiveMedal.stack-1) * (Tuning.multiplierDamageStack*1f) ) + 1f;
+			float atkMultiplier = ((ActiveMedal.stack-1) * Tuning.multiplierDamageStack ) + 1f;
 			statStackBonus += LanguageManager.GetStringUI("ATK") + " x" + atkMultiplier.ToString();
 		}
 		TextStackBonus.text = statStackBonus;
@@ -370,9 +370,9 @@ public class PopupMedalInfo : ClickableGenericButton {
 
 
 
-		int heroLvl = ActiveMedal.medalSkill[ActiveMedal.popupSkillSelected].skillLevel;
-		int heroMaxLvl = ActiveMedal.medalSkill[ActiveMedal.popupSkillSelected].skillMaxLevel;
-		if((ActiveMedal.skillPointAvailable > 0) && (heroLvl < heroMaxLvl)) {
+		int skillLvl = ActiveMedal.medalSkill[ActiveMedal.popupSkillSelected].skillLevel;
+		int skillMaxLvl = ActiveMedal.medalSkill[ActiveMedal.popupSkillSelected].skillMaxLevel;
+		if((ActiveMedal.skillPointAvailable > 0) && (skillLvl < skillMaxLvl)) {
 			ButtonUpgrade.GetComponent<Image>().sprite = AssetManager.GetSprite("UI/button_fight_boss");
 			ButtonUpgrade.GetComponent<GenericButtonBehaviour>().SetButtonState(true);
 			TextButtonUpgrade.color = Misc.GetColor(64, 41, 10);
@@ -404,9 +404,9 @@ public class PopupMedalInfo : ClickableGenericButton {
 		else if(engine.pdb.optionMedalLevelup == 2) {
 			howMuchTimes = ActiveMedal.skillPointAvailable;
 		}
-		int heroLvl = ActiveMedal.medalSkill[ActiveMedal.popupSkillSelected].skillLevel;
-		int heroMaxLvl = ActiveMedal.medalSkill[ActiveMedal.popupSkillSelected].skillMaxLevel;
-		int remainingPoints = heroMaxLvl - heroLvl;
+		int skillLvl = ActiveMedal.medalSkill[ActiveMedal.popupSkillSelected].skillLevel;
+		int skillMaxLvl = ActiveMedal.medalSkill[ActiveMedal.popupSkillSelected].skillMaxLevel;
+		int remainingPoints = skillMaxLvl - skillLvl;
 		// The cap keeps points from being spent past skillMaxLevel. For example, with 8 points,
 		// mode 2 and 3 levels left, the result is 3.
 		howMuchTimes = Math.Min(howMuchTimes, remainingPoints);

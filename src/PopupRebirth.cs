@@ -95,7 +95,7 @@ public class PopupRebirth : ClickableGenericButton
 		foreach (Medal medal in engine.pdb.ArrayMedal) {
 			medal.ResetMedal ();
 		}
-		engine.pdb.playerGold = (double_evrac)0d;
+		engine.pdb.playerGold = 0d;
 		engine.pdb.playerCurrentStage = 1;
 		engine.pdb.playerCurrentMiniStage = 1;
 		engine.pdb.CalculateNewAttack ();
@@ -163,13 +163,13 @@ public class PopupRebirth : ClickableGenericButton
 		// For example, stage 87 with medal levels totalling 320 gives 5 + 3 + 2 = 10.
 		int depth = PDB.playerCurrentStage - 50;
 		pointRebirth = 5;
-		pointRebirth += (int)(depth / 10);
+		pointRebirth += depth / 10;
 
 		int totalMedalLevel = 0;
 		foreach (Medal medal in engine.pdb.ArrayMedal) {
 			totalMedalLevel += medal.level;
 		}
-		pointRebirth += (int)(totalMedalLevel / 150);
+		pointRebirth += totalMedalLevel / 150;
 
 		string extraString = string.Empty;
 		// Each bonus adds its percent to bonusRate and gets its own line in TextBonus, but only
