@@ -54,8 +54,7 @@ public class Guardian
 	/// </summary>
 	public double_evrac getGuardianUpgradeCost()
 	{
-		double_evrac temp = 5 * level;
-		return temp;
+		return 5 * level;
 	}
 
 	public string getGuardianName()

@@ -182,8 +182,7 @@ public class HeroPrefab : MonoBehaviour
     string getCostumeSpriteName()
     {
         Costume c = engine.pdb.getPlayerCostume();
-        string str = c.heroSpriteName;
-        return str;
+        return c.heroSpriteName;
     }
 
     /// <summary>

@@ -51,9 +51,9 @@ public class JobManager : MonoBehaviour {
 		}
 		// Assumes both lists hold at least three entries.
 		for(int i=0; i<3; i++){
-			PrefabJob c0 = engine.ArrayPrefabJob[i];
+			PrefabJob prefabJob = engine.ArrayPrefabJob[i];
 			Job job = engine.pdb.ArrayJob[i];
-			c0.ctr(engine,job);
+			prefabJob.ctr(engine,job);
 		}
 	}
 	public void IncrementJobNumber(Job.enumJobName whatJob, int number =1)

@@ -55,13 +55,13 @@ public class Medal
 	{
 		// Level 0 gives attack*1, level 9 gives attack*10.
 		double_evrac tempAttack = (attack*(whatlevel+1));//Ini atkDapatDariLevelMedal
-		double_evrac name2 = 1.0f;
+		double_evrac tierMultiplier = 1.0f;
 		// Integer division: the tier steps up once per lvlMultiplier levels, and 1.4 is raised to
 		// that tier.
 		int dibagi = whatlevel/Tuning.lvlMultiplier;
 		double_evrac power =1.4;
-		name2+= (power^dibagi)-1.0f;//Ini multiplier dapat dari level medal
-		tempAttack *= name2;
+		tierMultiplier+= (power^dibagi)-1.0f;//Ini multiplier dapat dari level medal
+		tempAttack *= tierMultiplier;
 
 		// getLevelDisplay is the tier plus one, so every 50 displayed tiers doubles again: 50 to
 		// 99 gives x2, 100 to 149 gives x4, 150 to 199 gives x8.
@@ -77,32 +77,32 @@ public class Medal
 		// Mythical get no guardian bonus here.
 		if(medalSet == Medal.enumMedalSet.HomePet)//*Count Multiplier
 		{
-			float atkPlus = (((float)pdb.getGuardianNumberAccumulative(Guardian.EnumGuardianType.Ares))/100.0f);
+			float atkPlus = (pdb.getGuardianNumberAccumulative(Guardian.EnumGuardianType.Ares)/100.0f);
 			tempAttack = tempAttack + (tempAttack*atkPlus);
 		}
 		if(medalSet == Medal.enumMedalSet.Herbivore) {
-			float atkPlus = (((float)pdb.getGuardianNumberAccumulative(Guardian.EnumGuardianType.Cupid))/100.0f);
+			float atkPlus = (pdb.getGuardianNumberAccumulative(Guardian.EnumGuardianType.Cupid)/100.0f);
 			tempAttack = tempAttack + (tempAttack*atkPlus);
 		}
 		if(medalSet == Medal.enumMedalSet.Predator) {
-			float atkPlus = (((float)pdb.getGuardianNumberAccumulative(Guardian.EnumGuardianType.Artemis))/100.0f);
+			float atkPlus = (pdb.getGuardianNumberAccumulative(Guardian.EnumGuardianType.Artemis)/100.0f);
 			tempAttack = tempAttack + (tempAttack*atkPlus);
 		}
 		if(medalSet == Medal.enumMedalSet.Gigantic) {
-			float atkPlus = (((float)pdb.getGuardianNumberAccumulative(Guardian.EnumGuardianType.Atlas))/100.0f);
+			float atkPlus = (pdb.getGuardianNumberAccumulative(Guardian.EnumGuardianType.Atlas)/100.0f);
 			tempAttack = tempAttack + (tempAttack*atkPlus);
 		}
 		
 		Skill basic = getSkill(Skill.SkillType.BasicInstinct);
 		if(basic != null)//Tambah atkPlus dari skillBasicInstinct
 		{
-			tempAttack += tempAttack*(((float)basic.getSkillNumber(false))/100.0f);
+			tempAttack += tempAttack*(basic.getSkillNumber(false)/100.0f);
 		}
 		
 		Skill hunter = getSkill(Skill.SkillType.HunterInstinct);
 		if(hunter != null)//Tambah atkPlus dari skillHunterInstinct
 		{
-			tempAttack += tempAttack*(((float)hunter.getSkillNumber(false))/100.0f);
+			tempAttack += tempAttack*(hunter.getSkillNumber(false)/100.0f);
 		}
 		
 		// Counts medals in pdb.ArrayMedal of this set, this one included if it is in that array.
@@ -116,7 +116,7 @@ public class Medal
 		}
 		tempAttack += tempAttack * (Tuning.getSetBonusMultiplier(count) - 1);
 		
-		float atkPlusEquipment = ((float)(pdb.getAttackEquipment() / 100f));
+		float atkPlusEquipment = pdb.getAttackEquipment() / 100f;
 		tempAttack += tempAttack*atkPlusEquipment;//Tambah atkEquipment
 		
 		// Integer division by 10 happens on the token value before it becomes a float.
@@ -168,8 +168,7 @@ public class Medal
 	}
 	public double_evrac getAttack(PlayerDatabase pdb)
 	{
-		double_evrac temp = getAttackAtLevel(pdb,level);
-		return temp;
+		return getAttackAtLevel(pdb,level);
 	}
 	/// <summary>
 	/// Attack gained by the next purchase under the current level-up option. Option 2 uses the
@@ -219,7 +218,7 @@ public class Medal
 	/// Three growth rates, each applying only to its own range of levels: 1.14 per level up to 300,
 	/// 1.125 from 301 to 1000, then 1.115.
 	/// </summary>
-	public double_evrac getLevelUPcost(int whatlevel, PlayerDatabase temppdb)
+	public double_evrac getLevelUPcost(int whatlevel, PlayerDatabase pdb)
 	{
 		double_evrac temp = 0;
 		if(whatlevel <= 300) {
@@ -241,20 +240,20 @@ public class Medal
 		Skill t = getSkill(Skill.SkillType.LowMaintenance);
 		if(t!=null)
 		{
-			percentdisc+= ((float)t.getSkillNumber(false))/100.0f;
+			percentdisc+= t.getSkillNumber(false)/100.0f;
 		}
-		float from1 = temppdb.getSkillNumberAccumulative(Skill.SkillType.Babysitter);
-		if(from1>0 && medalSet == Medal.enumMedalSet.Herbivore)
+		float babysitterPercent = pdb.getSkillNumberAccumulative(Skill.SkillType.Babysitter);
+		if(babysitterPercent>0 && medalSet == Medal.enumMedalSet.Herbivore)
 		{
-			percentdisc+=from1/100.0f;
+			percentdisc+=babysitterPercent/100.0f;
 		}
-		float from2 = temppdb.getSkillNumberAccumulative(Skill.SkillType.Poultry);
-		if(from2>0 && medalSet == Medal.enumMedalSet.Livestock)
+		float poultryPercent = pdb.getSkillNumberAccumulative(Skill.SkillType.Poultry);
+		if(poultryPercent>0 && medalSet == Medal.enumMedalSet.Livestock)
 		{
-			percentdisc+=from2/100.0f;
+			percentdisc+=poultryPercent/100.0f;
 		}
-		float from3 = temppdb.getGuardianNumberAccumulative(Guardian.EnumGuardianType.Tenjin);
-		percentdisc+=from3/100.0f;
+		float tenjinPercent = pdb.getGuardianNumberAccumulative(Guardian.EnumGuardianType.Tenjin);
+		percentdisc+=tenjinPercent/100.0f;
 		// Discounts stack but are capped at 80%, so cost never falls below one fifth.
 		if(percentdisc>=0.8f)
 		{	percentdisc = 0.8f;

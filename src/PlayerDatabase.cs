@@ -418,8 +418,7 @@ public class PlayerDatabase
 	public double_evrac getCostSummonGuardian()
 	{
 		int next = ArrayGuardian.Count + 1;
-		double_evrac temp = 5 * next * next;
-		return temp;
+		return 5 * next * next;
 	}
 	#endregion
 

@@ -24,7 +24,7 @@ public class PrefabJob : ClickableGenericButton
 
     public GameObject ButtonCollectReward;
 
-    private double_evrac goldNumber;
+    private double_evrac rewardNumber;
 
     bool jobIsFinished;
 
@@ -39,7 +39,7 @@ public class PrefabJob : ClickableGenericButton
         float currentProgress = thisJob.currentProgressNumber;
         float maxProgress = thisJob.maxProgressNumber;
         // Example: 3 of 10 gives 0.3, drawn as a bar scaled to 30% width.
-        float barRatio = (float)currentProgress / (float)maxProgress;
+        float barRatio = currentProgress / maxProgress;
 
         // Ratios at or below 0.004 hide the bar instead of drawing a sliver.
         if (barRatio <= 0.004f)
@@ -54,13 +54,13 @@ public class PrefabJob : ClickableGenericButton
 
         TextProgress.text = currentProgress.ToString() + "/" + maxProgress.ToString();
 
-        goldNumber = thisJob.rewardMultiplier;
+        rewardNumber = thisJob.rewardMultiplier;
 
         // A double-salary skill value above 0 multiplies the reward; the collect handler resets it
         // to 0.
         if (eng.skillDoubleSalary > 0f)
         {
-            goldNumber *= eng.skillDoubleSalary;
+            rewardNumber *= eng.skillDoubleSalary;
         }
         
         if (thisJob.whatReward == 0)
@@ -69,22 +69,22 @@ public class PrefabJob : ClickableGenericButton
             IconReward.GetComponent<RectTransform>().sizeDelta = new Vector2(27f, 24f);
 
             //  hitung gold yang didapat
-            goldNumber *= Tuning.getFormulaGoldFromHP(eng.pdb.enemyHP);
-            TextReward.text = goldNumber.print();
+            rewardNumber *= Tuning.getFormulaGoldFromHP(eng.pdb.enemyHP);
+            TextReward.text = rewardNumber.print();
         }
         else if (thisJob.whatReward == 1)
         {
             IconReward.sprite = AssetManager.GetSprite("UI/ui_diamond");
             IconReward.GetComponent<RectTransform>().sizeDelta = new Vector2(31.5f, 24f);
 
-            TextReward.text = goldNumber.print();
+            TextReward.text = rewardNumber.print();
         }
         else if (thisJob.whatReward == 2)
         {
             IconReward.sprite = AssetManager.GetSprite("UI/ui_refinestone");
             IconReward.GetComponent<RectTransform>().sizeDelta = new Vector2(27f, 27f);
 
-            TextReward.text = goldNumber.print();
+            TextReward.text = rewardNumber.print();
         }
 
         // jobIsFinished holds between refreshes so the highlight tween starts once when the job
@@ -118,12 +118,12 @@ public class PrefabJob : ClickableGenericButton
                 {
                     if (thisJob.whatReward == 0)
                     {
-                        engine.AddGold(goldNumber, ButtonCollectReward.transform.position);
+                        engine.AddGold(rewardNumber, ButtonCollectReward.transform.position);
                     }
                     else if (thisJob.whatReward == 1)
                     {
                         // Diamonds and stones take the truncated whole part of the reward.
-                        int number = (int)goldNumber._Value;
+                        int number = (int)rewardNumber._Value;
                         engine.AddDiamond(number);
 
                         string text = "+" + number.ToString();
@@ -131,7 +131,7 @@ public class PrefabJob : ClickableGenericButton
                     }
                     else if (thisJob.whatReward == 2)
                     {
-                        int number = (int)goldNumber._Value;
+                        int number = (int)rewardNumber._Value;
                         engine.pdb.AddRefineStone(number);
 
                         string text = "+" + number.ToString();
@@ -153,19 +153,19 @@ public class PrefabJob : ClickableGenericButton
                     thisJob.refreshJob(engine);
 
                     JobManager.sharedJobManager.RefreshTabJobs();
-                    engine.pdb.TryClearAchievement(Achievement.enumNumberUsed.achievementClearSideJob, (double_evrac)engine.pdb.achievementJobFinish, engine);
+                    engine.pdb.TryClearAchievement(Achievement.enumNumberUsed.achievementClearSideJob, engine.pdb.achievementJobFinish, engine);
                     SoundManager.playAudio("sfx_coins_2");
                 }
             }
         }
         else if (what == "ButtonRefresh")
         {
-            int timeFromLastClick = engine.pdb.cooldownRefreshJob;
+            int lastRefreshMinute = engine.pdb.cooldownRefreshJob;
             int currentMinutes = Misc.GetCurrentMinutes();
             // Minutes since the last refresh; a stored 0 means the button has never been used.
-            int hasilSelisih = currentMinutes - timeFromLastClick;
+            int hasilSelisih = currentMinutes - lastRefreshMinute;
 
-            if (timeFromLastClick == 0 || hasilSelisih > Tuning.maxCooldownButtonRefreshJob)
+            if (lastRefreshMinute == 0 || hasilSelisih > Tuning.maxCooldownButtonRefreshJob)
             {
                 engine.pdb.cooldownRefreshJob = Misc.GetCurrentMinutes();
                 funcRefreshJob();

@@ -21,7 +21,7 @@ public static class SaveLoad  {
 			object returnValue;
 			using(FileStream file = File.Open(Application.persistentDataPath + "/ " + fileName + ".banana", FileMode.Open))
 			{
-				returnValue = (object)bf.Deserialize(file);
+				returnValue = bf.Deserialize(file);
 			}
 			Debug.Log("Loaded Game: " + fileName);
 			return returnValue;
