@@ -30,7 +30,7 @@ public class AchievementTests
 		Assert.Equal(5, pdb.playerDiamond);
 
 		// 1,000 clears the next two at once (+10 +15); other counters stay as they are.
-		pdb.TryClearAchievement(Achievement.enumNumberUsed.achievementBeatEnemies, (double_evrac)1000, engine);
+		pdb.TryClearAchievement(Achievement.enumNumberUsed.achievementBeatEnemies, 1000, engine);
 		Assert.Equal(30, pdb.playerDiamond);
 		Assert.Equal(3, pdb.ArrayAchievement.FindAll(a => a.cleared).Count);
 		Assert.False(pdb.getAchievement(Achievement.enumAchievement.BeatBosses1).cleared);

@@ -26,7 +26,7 @@ public class BigNumberTests
 		Assert.Equal(699.5, gold._Value);
 		Assert.Equal(0, gold._ZeroCount);
 		Assert.Equal(0.25, (gold / 2798)._Value);
-		Assert.Equal(20, ((double_evrac)(double)100 / 5).ToInt());
+		Assert.Equal(20, ((double_evrac)100 / 5).ToInt());
 	}
 
 	[Fact]
