@@ -67,11 +67,11 @@ public class Medal
 		// 99 gives x2, 100 to 149 gives x4, 150 to 199 gives x8.
 		int temp = getLevelDisplay(whatlevel);
 		
-		int modfif = temp/50;
-		if(modfif>0)
+		int doublings = temp/50;
+		if(doublings>0)
 		{
 			double_evrac plus = 2.0f;
-			tempAttack*=(plus^modfif);
+			tempAttack*=(plus^doublings);
 		}
 		// Each set reads one guardian type; a guardian count of 25 adds 25%. Livestock and
 		// Mythical get no guardian bonus here.
